@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace FENLEVIA.Karvonite {
+    /// <summary>
+    /// Groups the changes of one undoable step. Changes are pushed onto a stack, so Undo reverses
+    /// them newest first.
+    /// </summary>
+    internal sealed class ChangeBlock {
+        private readonly Stack<Change> changes = new Stack<Change>();
+        private readonly UndoService undoEngine;
+        internal readonly String Description;
+
+        internal ChangeBlock(UndoService undoEngine, String description) {
+            this.undoEngine = undoEngine;
+            Description = description;
+        }
+
+        internal void AddChange(Change change) {
+            changes.Push(change);
+        }
+
+        internal int ChangeCount {
+            get {
+                return changes.Count;
+            }
+        }
+
+        /// <summary>
+        /// Only ObjectChange entries are copied. They are replayed in reverse, oldest first, so the
+        /// clone keeps the same stack order.
+        /// </summary>
+        internal ChangeBlock Clone() {
+            ChangeBlock changeBlock = new ChangeBlock(undoEngine, Description);
+            foreach (Change change in changes.Reverse()) {
+                ObjectChange objectChange = change as ObjectChange;
+                if (objectChange != null) {
+                    changeBlock.AddChange(new ObjectChange(objectChange.PersistentClass, objectChange.Instance));
+                }
+            }
+            return changeBlock;
+        }
+
+        internal void Undo() {
+            // The foreach casts each item to ObjectChange, so any other kind of change in the
+            // block throws an InvalidCastException here.
+            foreach (ObjectChange change in changes) {
+                change.Undo();
+            }
+        }
+    }
+}

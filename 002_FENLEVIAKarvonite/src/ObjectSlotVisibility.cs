@@ -1,0 +1,11 @@
+namespace FENLEVIA.Karvonite
+{
+  /// <summary>
+  /// Visibility of a stored object slot.
+  /// </summary>
+  internal enum ObjectSlotVisibility
+  {
+    Private,
+    Public
+  }
+}

@@ -1,0 +1,11 @@
+namespace FENLEVIA.Karvonite
+{
+  /// <summary>
+  /// Result of comparing a snapshot with its instance.
+  /// </summary>
+  internal enum SnapshotState
+  {
+    MatchSource,
+    DoesNotMatchSource
+  }
+}
