@@ -244,8 +244,6 @@ namespace FENLEVIA.Karvonite.Modeling
             switch (PersistenceRuleHelper.CanBePersistentType(type))
             {
                 case PersistentTypeRejectReason.None:
-                case PersistentTypeRejectReason.PersistenceNotSupported:
-                case PersistentTypeRejectReason.StructureWithLayoutAttribute:
                 case PersistentTypeRejectReason.NoDefaultConstructor:
                     return true;
                 
@@ -671,31 +669,31 @@ namespace FENLEVIA.Karvonite.Modeling
 				var reasonType = rejectReasonResult;
 				switch (reasonType)
 				{
-                    case PersistentFieldRejectReason.CollectionItemUnsupported:
+                    case PersistentFieldRejectReason.UnsupportedCollectionItemType:
 						// The message wraps the support result for the failing type, e.g.
 						// "Collection Item Type (" + result + ")".
 						this.rejectReason = string.Format("Collection Item Type ({0})", 
 				            PersistenceRuleHelper.IsTypeSupported(rejectType, 
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
 						break;
                     
-                    case PersistentFieldRejectReason.DictionaryKeyUnsupported:
+                    case PersistentFieldRejectReason.UnsupportedDictionaryKeyType:
                         this.rejectReason = string.Format("Dictionary Key Type ({0})",
 				            PersistenceRuleHelper.IsTypeSupported(rejectType,
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
                         break;
 
-                    case PersistentFieldRejectReason.DictionaryValueUnsupported:
+                    case PersistentFieldRejectReason.UnsupportedDictionaryValueType:
                         this.rejectReason = string.Format("Dictionary Value Type ({0})",
 				            PersistenceRuleHelper.IsTypeSupported(rejectType,
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
                         break;
                     
-                    case PersistentFieldRejectReason.FieldTypeUnsupported:
+                    case PersistentFieldRejectReason.UnsupportedType:
                         // The field's own type is checked here rather than rejectType.
                         this.rejectReason = string.Format("Field Type ({0})",
 				            PersistenceRuleHelper.IsTypeSupported(fieldInfo.FieldType,
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
                         break;
                     
                     default:
@@ -1057,28 +1055,28 @@ namespace FENLEVIA.Karvonite.Modeling
 				var reasonType = rejectReasonResult;
 				switch (reasonType)
 				{
-                    case PersistentPropertyRejectReason.CollectionItemUnsupported:
+                    case PersistentPropertyRejectReason.UnsupportedCollectionItemType:
 						this.rejectReason = string.Format("Collection Item Type ({0})", 
 				            PersistenceRuleHelper.IsTypeSupported(rejectType, 
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
 						break;
                     
-                    case PersistentPropertyRejectReason.DictionaryKeyUnsupported:
+                    case PersistentPropertyRejectReason.UnsupportedDictionaryKeyType:
                         this.rejectReason = string.Format("Dictionary Key Type ({0})",
 				            PersistenceRuleHelper.IsTypeSupported(rejectType,
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
                         break;
 
-                    case PersistentPropertyRejectReason.DictionaryValueUnsupported:
+                    case PersistentPropertyRejectReason.UnsupportedDictionaryValueType:
                         this.rejectReason = string.Format("Dictionary Value Type ({0})",
 				            PersistenceRuleHelper.IsTypeSupported(rejectType,
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
                         break;
                     
-                    case PersistentPropertyRejectReason.PropertyTypeUnsupported:
+                    case PersistentPropertyRejectReason.UnsupportedType:
                         this.rejectReason = string.Format("Property Type ({0})",
 				            PersistenceRuleHelper.IsTypeSupported(propertyInfo.PropertyType,
-                            PersistenceRuleContext.OwnerContext).ToString());
+                            PersistenceRuleContext.DataMember).ToString());
                         break;
 
                     default:

@@ -51,7 +51,7 @@ namespace FENLEVIA.Karvonite
 				{
 					// Only the root of the scan becomes publicly visible. Objects reached through
 					// references are registered as not visible.
-					ObjectSlotVisibility visibility = node.Parent == null ? ObjectSlotVisibility.Visible : ObjectSlotVisibility.NotVisible;
+					ObjectSlotVisibility visibility = node.Parent == null ? ObjectSlotVisibility.Public : ObjectSlotVisibility.Private;
 					slot = this.processor.RegisterNewObjectSlot(node.PersistentClass, node.Instance, visibility);
 					this.Track(slot, ObjectState.New);
 					slots.Add(slot);

@@ -437,7 +437,7 @@ namespace FENLEVIA.Karvonite {
 
             // The data member doesn't exist in the persistent object model,
             // or it was changed and must not be overwritten.
-            if (dataMember == null || (refreshMode == RefreshMode.NoOverwrite && processor.IsDataMemberChanged(context.ObjectIdentity, id))) {
+            if (dataMember == null || (refreshMode == RefreshMode.KeepChanges && processor.IsDataMemberChanged(context.ObjectIdentity, id))) {
 
                 // Read to the next data member element.
                 // Data member => End data member.

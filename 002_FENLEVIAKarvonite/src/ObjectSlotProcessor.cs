@@ -129,7 +129,7 @@ namespace FENLEVIA.Karvonite
             this.objectLibrary = new ObjectLibrary(this.PersistenceModel.Guid, fileName);
 
             // Open the object library.
-            this.objectLibrary.AccessMode = allowChanges ? ObjectLibraryAccessMode.ReadWrite : ObjectLibraryAccessMode.Read;
+            this.objectLibrary.AccessMode = allowChanges ? ObjectLibraryAccessMode.ReadWrite : ObjectLibraryAccessMode.ExclusiveRead;
             // Must be open before the slot container is sized from the index entry count and
             // before slots are synchronized.
             this.objectLibrary.Open();

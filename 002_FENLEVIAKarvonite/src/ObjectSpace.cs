@@ -299,7 +299,7 @@ namespace FENLEVIA.Karvonite
 			ValidationHelper.CheckExistingFileAction(existingFileAction, "existingFileAction");
 
 			// Throw an exception if the file already exists and overwrite mode is not specified
-			if(existingFileAction == ExistingFileAction.ThrowException && File.Exists(path))
+			if(existingFileAction == ExistingFileAction.DoNotOverwrite && File.Exists(path))
 			{
 				throw new IOException("Object library file already exists.");
 			}

@@ -9,7 +9,6 @@ namespace FENLEVIA.Karvonite
     using FENLEVIA.Karvonite.PersistenceBoundaries;
     using System.IO;
     using System.Xml;
-    using FENLEVIA.Karvonite.Mapping;
     using System.Xml.Linq;
     using System.Globalization;
 

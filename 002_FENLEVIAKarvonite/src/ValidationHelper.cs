@@ -28,19 +28,19 @@ namespace FENLEVIA.Karvonite
 
 		internal static void CheckExistingFileAction(ExistingFileAction action, string paramName)
 		{
-			if ((action < ExistingFileAction.Delete) || (action > ExistingFileAction.Throw))
+			if ((action < ExistingFileAction.DoNotOverwrite) || (action > ExistingFileAction.Overwrite))
 				throw new ArgumentOutOfRangeException(paramName);
 		}
 
 		internal static void CheckObjectLibraryAccessMode(ObjectLibraryAccessMode accessMode, string paramName)
 		{
-			if ((accessMode < ObjectLibraryAccessMode.ReadWrite) || (accessMode > ObjectLibraryAccessMode.ReadOnly))
+			if ((accessMode < ObjectLibraryAccessMode.ReadWrite) || (accessMode > ObjectLibraryAccessMode.ExclusiveRead))
 				throw new ArgumentOutOfRangeException(paramName);
 		}
 
 		internal static void CheckObjectSpaceMode(ObjectSpaceOpenMode mode, string paramName)
 		{
-			if ((mode < ObjectSpaceOpenMode.CreateNew) || (mode > ObjectSpaceOpenMode.OpenExisting))
+			if ((mode < ObjectSpaceOpenMode.ReadWrite) || (mode > ObjectSpaceOpenMode.ReadOnly))
 				throw new ArgumentOutOfRangeException(paramName);
 		}
 
@@ -59,7 +59,7 @@ namespace FENLEVIA.Karvonite
 
 		internal static void CheckRefreshMode(RefreshMode refreshMode, string paramName)
 		{
-			if ((refreshMode < RefreshMode.ClientWins) || (refreshMode > RefreshMode.StoreWins))
+			if ((refreshMode < RefreshMode.KeepChanges) || (refreshMode > RefreshMode.Overwrite))
 				throw new ArgumentOutOfRangeException(paramName);
 		}
 	}

@@ -123,8 +123,8 @@ namespace FENLEVIA.Karvonite.Modeling
                     }
                 }
             }
-            if ((this.reflectedField.FieldType.PersistableTypeKind == TypeKind.CollectionType) ||
-                (this.reflectedField.FieldType.PersistableTypeKind == TypeKind.DictionaryType))
+            if ((this.reflectedField.FieldType.PersistableTypeKind == TypeKind.Collection) ||
+                (this.reflectedField.FieldType.PersistableTypeKind == TypeKind.Dictionary))
             {
                 // A collection or dictionary needs a parameterless constructor; the warning does
                 // not stop validation because this is the last check.

@@ -87,7 +87,7 @@ namespace FENLEVIA.Karvonite.Modeling
 		private Model(string fileName, int defaultPlatformId)
 		{
 			this.DefaultPlatformId = defaultPlatformId;
-            this.MemberDisplayFormat = MemberDisplayFormat.Short;
+            this.MemberDisplayFormat = MemberDisplayFormat.Name;
 
 			InitializeUndoEngine();
 			// The file is written at once. FileMode.Create overwrites any existing file with that
@@ -988,7 +988,7 @@ namespace FENLEVIA.Karvonite.Modeling
 					IReflectedType itemType = dataMemberType.CollectionItemType;
 					if (itemType != null)
 					{
-						if (itemType.PersistableTypeKind == TypeKind.Enumeration || itemType.PersistableTypeKind == TypeKind.Primitive)
+						if (itemType.PersistableTypeKind == TypeKind.Enumeration || itemType.PersistableTypeKind == TypeKind.PredefinedType)
 							return true;
 
 						return (FindTypeElement(itemType) != null);
@@ -1000,18 +1000,18 @@ namespace FENLEVIA.Karvonite.Modeling
 					IReflectedType keyType = dataMemberType.DictionaryKeyType;
 					IReflectedType valueType = dataMemberType.DictionaryValueType;
 
-					bool keyTypeValid = keyType.PersistableTypeKind == TypeKind.Enumeration || keyType.PersistableTypeKind == TypeKind.Primitive;
+					bool keyTypeValid = keyType.PersistableTypeKind == TypeKind.Enumeration || keyType.PersistableTypeKind == TypeKind.PredefinedType;
 					if (!keyTypeValid)
 						keyTypeValid = FindTypeElement(keyType) != null;
 
-					bool valueTypeValid = valueType.PersistableTypeKind == TypeKind.Enumeration || valueType.PersistableTypeKind == TypeKind.Primitive;
+					bool valueTypeValid = valueType.PersistableTypeKind == TypeKind.Enumeration || valueType.PersistableTypeKind == TypeKind.PredefinedType;
 					if (!valueTypeValid)
 						valueTypeValid = FindTypeElement(valueType) != null;
 
 					return keyTypeValid && valueTypeValid;
 				
 				default:
-					if (dataMemberType.PersistableTypeKind == TypeKind.Enumeration || dataMemberType.PersistableTypeKind == TypeKind.Primitive)
+					if (dataMemberType.PersistableTypeKind == TypeKind.Enumeration || dataMemberType.PersistableTypeKind == TypeKind.PredefinedType)
 						return true;
 
 					return (FindTypeElement(dataMemberType) != null);

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Reflection;
 using System.Xml;
-using FENLEVIA.Karvonite.UndoSystem;
 namespace FENLEVIA.Karvonite.Modeling {
     /// <summary>
     /// Defines a basic element type.

@@ -120,8 +120,8 @@ namespace FENLEVIA.Karvonite.Modeling
             }
             // This last check adds an error without returning, so it is the only one that falls
             // through.
-            if ((this.reflectedProperty.PropertyType.PersistableTypeKind == TypeKind.CollectionType) ||
-                (this.reflectedProperty.PropertyType.PersistableTypeKind == TypeKind.DictionaryType))
+            if ((this.reflectedProperty.PropertyType.PersistableTypeKind == TypeKind.Collection) ||
+                (this.reflectedProperty.PropertyType.PersistableTypeKind == TypeKind.Dictionary))
             {
                 if (!this.reflectedProperty.PropertyType.HasDefaultConstructor)
                 {

@@ -160,7 +160,7 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 				PersistenceModel.ThrowInvalidModelException();
 
 			Type invalidType;
-			if (PersistenceRuleHelper.CanBePersistentProperty(PropertyInfo, out invalidType) != PersistenceRuleResult.Ok)
+			if (PersistenceRuleHelper.CanBePersistentProperty(PropertyInfo, out invalidType) != PersistentPropertyRejectReason.None)
 				PersistenceModel.ThrowInvalidModelException();
 
 			SetType(PropertyInfo.PropertyType);

@@ -20,8 +20,8 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 			}
 
 			Type dummyType;
-			PersistentMemberErrorKind errorKind = PersistenceRuleHelper.CanBePersistentField(this.FieldInfo, out dummyType);
-			if(errorKind != PersistentMemberErrorKind.None)
+			PersistentFieldRejectReason errorKind = PersistenceRuleHelper.CanBePersistentField(this.FieldInfo, out dummyType);
+			if(errorKind != PersistentFieldRejectReason.None)
 			{
 				PersistenceModel.ThrowInvalidModelException();
 			}
