@@ -36,22 +36,26 @@ namespace FENLEVIA.Karvonite.Modeling
 				this.references.Add(assemblyName.FullName, reference);
 			}
 
-			// Folders are probed in the order given; the first folder holding a loadable ".dll",
-			// then ".exe", of the simple name wins. Version and public key are not compared
-			// against the file found.
-			foreach (string path in this.pathList)
+			// The Global Assembly Cache is tried first. Then folders are probed in the order given;
+			// the first folder holding a loadable ".dll", then ".exe", of the simple name wins.
+			// Version and public key are not compared against the file found.
+			rv = ReflectionOnlyLoad(assemblyName);
+			if (rv == null)
 			{
-				string fileName = Path.Combine(path, assemblyName.Name + ".dll");
-				rv = ReflectionOnlyLoadFrom(fileName);
+				foreach (string path in this.pathList)
+				{
+					string fileName = Path.Combine(path, assemblyName.Name + ".dll");
+					rv = ReflectionOnlyLoadFrom(fileName);
 
-				if (rv == null)
-				{
-					rv = ReflectionOnlyLoadFrom(Path.ChangeExtension(fileName, ".exe"));
-				}
-				if (rv != null)
-				{
-					resolvedDirectory = path;
-					break;
+					if (rv == null)
+					{
+						rv = ReflectionOnlyLoadFrom(Path.ChangeExtension(fileName, ".exe"));
+					}
+					if (rv != null)
+					{
+						resolvedDirectory = path;
+						break;
+					}
 				}
 			}
 			if (rv == null)
@@ -60,8 +64,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			}
 			else
 			{
-				// This branch is reached only from the folder loop, which always sets
-				// resolvedDirectory before breaking, so the cache label is never chosen here.
+				// resolvedDirectory stays null when the Global Assembly Cache supplied the assembly.
 				reference.SetPath(resolvedDirectory == null ? "(Global Assembly Cache)" : resolvedDirectory);
 			}
 			return rv;

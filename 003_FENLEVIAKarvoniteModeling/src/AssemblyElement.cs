@@ -94,7 +94,7 @@ namespace FENLEVIA.Karvonite.Modeling
             // The reflector must be marshalled across domains; only the result it returns crosses
             // back.
             return (AssemblyReflector)domain.CreateInstanceAndUnwrap(
-                "AssemblyReflector", //assembly name (no extensions)
+                typeof(AssemblyReflector).Assembly.FullName,
                 "FENLEVIA.Karvonite.Modeling.AssemblyReflector");
         }
 

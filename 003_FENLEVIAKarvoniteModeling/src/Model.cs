@@ -103,7 +103,14 @@ namespace FENLEVIA.Karvonite.Modeling
 		{
 			Load(fileName);
 			InitializeUndoEngine();
+			UpdateReflectionData();
+		}
 
+		/// <summary>
+		/// Refreshes the reflection data of every type and member element.
+		/// </summary>
+		private void UpdateReflectionData()
+		{
 			// Reflection data is refreshed by kind in this fixed order: classes, structures,
 			// fields, then properties. Types come before their members.
 			foreach (ClassElement classElement in GetElements(typeof(ClassElement)))
@@ -784,6 +791,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			ReflectedAssemblyCache.Clear();
 			foreach (AssemblyElement element in Assemblies)
 				element.Reload();
+			UpdateReflectionData();
 		}
 
 		/// <summary>
@@ -848,7 +856,7 @@ namespace FENLEVIA.Karvonite.Modeling
 
 			bool warnings = true;
 			// Once one element has errors or fatal errors, the flag becomes false and stays false
-			// for the rest of the loop.
+			// for the rest of the loop; the file records whether any element has errors.
 			foreach (ModelElement element in elements.Values)
 			{
 				if (warnings)
@@ -859,7 +867,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			{
 				using (XmlWriter writer = XmlWriter.Create(stream, xmlWriterSettings))
 				{
-					Write(writer, warnings);
+					Write(writer, !warnings);
 					writer.Flush();
 				}
 			}

@@ -217,10 +217,8 @@ namespace FENLEVIA.Karvonite.Modeling {
             }
 
             if(this.reflectedType == null) {
-                // The ErrorLevel argument here is passed as an unused format argument, so this
-                // error is recorded at ErrorLevel.Error.
-                string errorMessage = string.Format("The type '{0}' could not be found in the assembly.", this.FullName, ErrorLevel.FatalError);
-                AddError(ModelElementError.TypeNotFound, errorMessage);
+                string errorMessage = string.Format("The type '{0}' could not be found in the assembly.", this.FullName);
+                AddError(ModelElementError.TypeNotFound, errorMessage, ErrorLevel.FatalError);
                 return;
             }
             else if(((IPersistenceRulesCompliance)this.reflectedType).CompliesPersistenceRules == false) {
