@@ -1397,7 +1397,7 @@ namespace PersistenceModelEditor.Controls
                 // warning.
                 if (element.Errors.FatalErrorCount > 0)
                 {
-                    errorLevel = ErrorLevel.Fatal;
+                    errorLevel = ErrorLevel.FatalError;
                 }
                 else if (element.Errors.ErrorCount > 0)
                 {
