@@ -221,7 +221,16 @@ namespace FENLEVIA.Karvonite.Modeling {
                 AddError(ModelElementError.TypeNotFound, errorMessage, ErrorLevel.FatalError);
                 return;
             }
-            else if(((IPersistenceRulesCompliance)this.reflectedType).CompliesPersistenceRules == false) {
+
+            // Only concrete classes need a default constructor. Abstract classes and value types
+            // are exempt. This comes before the rules check, which also refuses such a class.
+            if(this.reflectedType.IsClass && this.reflectedType.IsAbstract == false && this.reflectedType.HasDefaultConstructor == false) {
+                string errorMessage = string.Format("The type '{0}' has no default constructor.", this.reflectedType.FullDisplayName);
+                AddError(ModelElementError.TypeHasNoDefaultConstructor, errorMessage);
+                return;
+            }
+
+            if(((IPersistenceRulesCompliance)this.reflectedType).CompliesPersistenceRules == false) {
                 string errorMessage = string.Format("The type '{0}' does not comply with the Karvonite persistence rules [{1}].", this.FullName, (this.reflectedType as IPersistenceRulesCompliance).RejectReason);
                 AddError(ModelElementError.TypeNotSupported, errorMessage);
                 return;
@@ -235,14 +244,6 @@ namespace FENLEVIA.Karvonite.Modeling {
             else if(this is StructElement && reflectedType.IsValueType == false) {
                 string errorMessage = string.Format("'{0}': the type is a structure in the persistence model but it is a class in the compiled assembly.", this.reflectedType.FullDisplayName);
                 AddError(ModelElementError.TypeStructMapsToClass, errorMessage);
-                return;
-            }
-
-            // Only concrete classes need a default constructor. Abstract classes and value types
-            // are exempt.
-            if(this.reflectedType.IsClass && this.reflectedType.IsAbstract == false && this.reflectedType.HasDefaultConstructor == false) {
-                string errorMessage = string.Format("The type '{0}' has no default constructor.", this.reflectedType.FullDisplayName);
-                AddError(ModelElementError.TypeHasNoDefaultConstructor, errorMessage);
                 return;
             }
 
