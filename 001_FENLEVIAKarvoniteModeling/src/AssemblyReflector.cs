@@ -544,7 +544,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			this.namespace_ = type.Namespace;
             this.displayName = DisplayManager.GetDisplayName(type, false);
             this.fullDisplayName = DisplayManager.GetDisplayName(type, true);
-			this.hasDefaultConstructor = PersistenceModelHelper.GetDefaultConstructor(type) != null;
+			this.hasDefaultConstructor = type.IsArray || PersistenceModelHelper.GetDefaultConstructor(type) != null;
             this.isAbstract = type.IsAbstract;
 			// Only rank-1 arrays count as collections; multi-dimension arrays fall through to the
 			// later kind checks.

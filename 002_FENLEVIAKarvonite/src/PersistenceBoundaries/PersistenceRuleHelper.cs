@@ -91,6 +91,7 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries {
                     itemType = fieldInfo.FieldType.GetElementType();
                     return PersistentFieldRejectReason.UnsupportedCollectionItemType;
                 }
+                return PersistentFieldRejectReason.None;
             }
             else if (fieldInfo.FieldType.IsGenericType) {
                 Type keyType, valueType;
@@ -155,6 +156,7 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries {
                     itemType = propertyInfo.PropertyType.GetElementType();
                     return PersistentPropertyRejectReason.UnsupportedCollectionItemType;
                 }
+                return PersistentPropertyRejectReason.None;
             }
             else if (propertyInfo.PropertyType.IsGenericType) {
                 Type keyType, valueType;
