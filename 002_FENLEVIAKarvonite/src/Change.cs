@@ -11,6 +11,9 @@ namespace FENLEVIA.Karvonite
 
 		protected abstract void UndoCore();
 
+		// The change whose undo reverses the undo of this one, taken before this one is undone.
+		internal abstract Change Inverse();
+
 		internal void Undo()
 		{
 			UndoCore();
@@ -38,6 +41,11 @@ namespace FENLEVIA.Karvonite
 		protected override void UndoCore()
 		{
 			snapshot.WriteValuesToInstance();
+		}
+
+		internal override Change Inverse()
+		{
+			return new ObjectChange(PersistentClass, Instance);
 		}
 	}
 }

@@ -28,24 +28,19 @@ namespace FENLEVIA.Karvonite {
         }
 
         /// <summary>
-        /// Only ObjectChange entries are copied. They are replayed in reverse, oldest first, so the
-        /// clone keeps the same stack order.
+        /// Each change is replaced by the change that reverses its undo. They are replayed in
+        /// reverse, oldest first, so the clone keeps the same stack order.
         /// </summary>
         internal ChangeBlock Clone() {
             ChangeBlock changeBlock = new ChangeBlock(undoEngine, Description);
             foreach (Change change in changes.Reverse()) {
-                ObjectChange objectChange = change as ObjectChange;
-                if (objectChange != null) {
-                    changeBlock.AddChange(new ObjectChange(objectChange.PersistentClass, objectChange.Instance));
-                }
+                changeBlock.AddChange(change.Inverse());
             }
             return changeBlock;
         }
 
         internal void Undo() {
-            // The foreach casts each item to ObjectChange, so any other kind of change in the
-            // block throws an InvalidCastException here.
-            foreach (ObjectChange change in changes) {
+            foreach (Change change in changes) {
                 change.Undo();
             }
         }

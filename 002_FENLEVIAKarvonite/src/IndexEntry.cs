@@ -149,8 +149,8 @@ namespace FENLEVIA.Karvonite
         {
             // Split segments.
             string[] segments = value.Split('|');
-            // Only 0 maps to Public; any other number becomes Private.
-            var visibility = int.Parse(segments[IndexForVisibility], CultureInfo.InvariantCulture) == 0 ? ObjectSlotVisibility.Public : ObjectSlotVisibility.Private;
+            // The number is the one ToString writes: (int)Visibility.
+            var visibility = (ObjectSlotVisibility)int.Parse(segments[IndexForVisibility], CultureInfo.InvariantCulture);
 
             // Create instance.
             return new IndexEntry

@@ -14,5 +14,9 @@ namespace FENLEVIA.Karvonite {
         protected override void UndoCore() {
             processor.Remove(item, ObjectSlotFilter.PublicAndPrivate);
         }
+
+        internal override Change Inverse() {
+            return new ObjectRemovalChange(processor, item);
+        }
     }
 }

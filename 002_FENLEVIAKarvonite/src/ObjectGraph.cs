@@ -20,7 +20,7 @@ namespace FENLEVIA.Karvonite
     /// </summary>
     static void Scan(PersistenceModel model, object instance, object parent)
     {
-      if (nodes.ContainsKey(instance))
+      if (instance == null || nodes.ContainsKey(instance))
         return;
 
       // Instances of types the model does not know are skipped along with everything they
@@ -35,12 +35,16 @@ namespace FENLEVIA.Karvonite
       nodes.Add(instance, objectGraphNode);
 
       // Classes with no persistent class members have nothing further to walk.
-      if (!persistentClass.HasPersistentClasses)
-        return;
+      if (persistentClass.HasPersistentClasses)
+        ScanMembers(model, instance, persistentClass.AllMembers);
+    }
 
-      for (int i = 0; i < persistentClass.AllMembers.Count; i++)
+    // The members of a structure are walked in place; objects they reference count as referenced by the structure.
+    static void ScanMembers(PersistenceModel model, object instance, IList<PersistentDataMember> members)
+    {
+      for (int i = 0; i < members.Count; i++)
       {
-        PersistentDataMember dataMember = persistentClass.AllMembers[i];
+        PersistentDataMember dataMember = members[i];
 
         switch (dataMember.TypeKind)
         {
@@ -52,6 +56,9 @@ namespace FENLEVIA.Karvonite
             break;
           case CompliantTypeKind.Dictionary:
             ScanDictionary(model, instance, dataMember);
+            break;
+          case CompliantTypeKind.Structure:
+            ScanMembers(model, dataMember.GetValue(instance), dataMember.MemberPersistentType.AllMembers);
             break;
         }
       }

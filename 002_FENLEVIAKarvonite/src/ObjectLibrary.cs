@@ -86,9 +86,9 @@ namespace FENLEVIA.Karvonite {
             using (XmlReader reader = storage.GetIndexReader()) {
                 reader.MoveToContent();
                 string entries = reader.GetAttribute(EntriesAttribute);
-                // An empty Entries attribute splits into one empty string, which is passed to
-                // IndexEntry.Parse. A duplicate identity makes Dictionary.Add throw.
-                foreach (string entry in entries.Split(',')) {
+                // An empty Entries attribute (a library saved empty) holds no entries. A duplicate
+                // identity makes Dictionary.Add throw.
+                foreach (string entry in entries.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) {
                     IndexEntry indexEntry = IndexEntry.Parse(entry);
                     indexEntries.Add(indexEntry.Identity, indexEntry);
                 }

@@ -14,5 +14,9 @@ namespace FENLEVIA.Karvonite {
         protected override void UndoCore() {
             processor.Add(item);
         }
+
+        internal override Change Inverse() {
+            return new ObjectAdditionChange(processor, item);
+        }
     }
 }

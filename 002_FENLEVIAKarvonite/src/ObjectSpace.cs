@@ -320,6 +320,7 @@ namespace FENLEVIA.Karvonite
 			ObjectSpaceHelper.CheckClosed(this);
 
 			this.CreateObjectLibrary(path, ExistingFileAction.Overwrite);
+			this.Open(path, ObjectSpaceOpenMode.ReadWrite);
 
 			if(items != null)
 			{

@@ -30,7 +30,7 @@ namespace FENLEVIA.Karvonite {
         internal static void CompactObjectLibrary(ObjectSpace input, String persistenceModelName, String persistenceModelAssemblyName, String fileName) {
             string outputFileName = null;
             try {
-                outputFileName = Path.ChangeExtension(input.FileName, "compact");
+                outputFileName = Path.ChangeExtension(fileName, "compact");
                 ObjectSpace output = new ObjectSpace(persistenceModelName, persistenceModelAssemblyName);
                 output.CreateObjectLibrary(outputFileName, ExistingFileAction.DoNotOverwrite);
                 try {
@@ -40,7 +40,7 @@ namespace FENLEVIA.Karvonite {
                 finally {
                     input.Close();
                 }
-                File.Copy(outputFileName, input.FileName, true);
+                File.Copy(outputFileName, fileName, true);
             }
             finally {
                 if (outputFileName != null) {

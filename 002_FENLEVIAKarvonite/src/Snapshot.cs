@@ -138,8 +138,9 @@ namespace FENLEVIA.Karvonite
     }
 
     /// <summary>
-    /// Arrays get a fresh clone so later edits to the instance cannot alter the stored copy. Other
-    /// lists are refilled in place when present, keeping the existing list object.
+    /// Arrays get a fresh copy of the member's element type, so later edits to the instance cannot
+    /// alter the stored copy. Other lists are refilled in place when present, keeping the existing
+    /// list object.
     /// </summary>
     void MoveCollectionToInstance(PersistentDataMember dataMember, object[] items)
     {
@@ -147,7 +148,11 @@ namespace FENLEVIA.Karvonite
         dataMember.SetValue(Instance, null);
       else
         if (dataMember.MemberType.IsArray)
-          dataMember.SetValue(Instance, items.Clone());
+        {
+          Array array = Array.CreateInstance(dataMember.MemberType.GetElementType(), items.Length);
+          Array.Copy(items, array, items.Length);
+          dataMember.SetValue(Instance, array);
+        }
         else
         {
           IList collection = dataMember.GetValue(Instance) as IList;

@@ -44,9 +44,8 @@ namespace FENLEVIA.Karvonite
 					{
 						PersistenceModel.CheckObject(items[i]);
 						PersistentClass persistentClass = PersistenceModel.Classes.Find(items[i].GetType());
-						// Item snapshots go straight into the active block, so they are kept even
-						// when their level is discarded.
-						activeChangeBlock.AddChange(new ObjectChange(persistentClass, items[i]));
+						// Item snapshots belong to this level, so a discard reverts them with it.
+						changes[nestingLevel].Add(new ObjectChange(persistentClass, items[i]));
 					}
 				}
 			}
@@ -81,16 +80,28 @@ namespace FENLEVIA.Karvonite
 
 			if (activeChangeBlock == null)
 				throw new InvalidOperationException("A change block has not been started.");
+			List<Change> levelChanges = changes[nestingLevel];
+			changes.Remove(nestingLevel);
 			if (endChangeAction == EndChangeAction.Commit)
 			{
-				for (int i = 0; i < changes[nestingLevel].Count; i++)
+				// A committed inner level hands its changes to the enclosing level.
+				for (int i = 0; i < levelChanges.Count; i++)
 				{
-					activeChangeBlock.AddChange(changes[nestingLevel][i]);
+					if (nestingLevel > 1)
+						changes[nestingLevel - 1].Add(levelChanges[i]);
+					else
+						activeChangeBlock.AddChange(levelChanges[i]);
 				}
 			}
-
-			// When a level is discarded, its changes are simply dropped.
-			changes.Remove(nestingLevel);
+			else
+			{
+				// A discarded level is reverted, newest change first, without recording the revert.
+				ChangeBlock block = activeChangeBlock;
+				activeChangeBlock = null;
+				for (int i = levelChanges.Count - 1; i >= 0; i--)
+					levelChanges[i].Undo();
+				activeChangeBlock = block;
+			}
 
 			nestingLevel--;
 			if (nestingLevel == 0)

@@ -10,6 +10,9 @@ namespace Tests.ObjectDatabase
 	{
 		internal const string ModelName = "ObjectDatabase.Sample.kvtmodel";
 
+		// ObjectGraph scans through shared static state, so the object database tests run one at a time in this collection.
+		internal const string Collection = "ObjectDatabase";
+
 		internal static ObjectSpace Create()
 		{
 			return new ObjectSpace(ModelName, "Tests");
@@ -45,7 +48,7 @@ namespace Tests.ObjectDatabase
 			sample.Name = name;
 			sample.Number = 7;
 			sample.Ratio = 0.1 + 0.2;
-			sample.Single = 1.1f;
+			sample.Single = 1f / 3;
 			sample.When = new DateTime(2020, 1, 2, 3, 4, 5);
 			sample.Numbers = new int[] { 1, 2, 3 };
 			sample.Notes = new List<Note> { new Note { Text = "first" }, null };

@@ -1,15 +1,118 @@
 using System;
+using System.IO;
+using System.Linq;
 using FENLEVIA.Karvonite;
 using Xunit;
 
 namespace Tests.ObjectDatabase
 {
+	[Collection(SampleSpace.Collection)]
 	public class StoreTests
 	{
 		[Fact]
 		public void ModelLoadsFromTheEmbeddedResource()
 		{
 			Assert.NotEqual(Guid.Empty, SampleSpace.Create().PersistenceModel.Guid);
+		}
+
+		[Fact]
+		public void CreateObjectLibraryRefusesOrOverwritesAnExistingFile()
+		{
+			ObjectSpace space = SampleSpace.OpenNew();
+			string file = space.FileName;
+			space.Add(SampleSpace.NewSample("one"));
+			space.Save();
+			space.Close();
+
+			Assert.Throws<IOException>(() => space.CreateObjectLibrary(file, ExistingFileAction.DoNotOverwrite));
+			space.CreateObjectLibrary(file, ExistingFileAction.Overwrite);
+			space.Open(file, ObjectSpaceOpenMode.ReadOnly);
+			Assert.Equal(0, space.Count);
+		}
+
+		// Reading the index back keeps roots public and referenced objects private, so a read-write
+		// reopen and save keeps them all.
+		[Fact]
+		public void AddedGraphComesBackAfterReopen()
+		{
+			ObjectSpace space = SampleSpace.OpenNew();
+			string file = space.FileName;
+			Sample added = SampleSpace.NewSample("one");
+			space.Add(added);
+			Assert.True(space.Contains(added));
+			space.Save();
+			space.Close();
+			space = SampleSpace.Open(file); // read-write open and save again
+			space.Save();
+			space.Close();
+
+			space = SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly);
+			Assert.Equal(1, space.Count);
+			Sample[] copy = new Sample[1];
+			space.CopyTo(copy, 0);
+			Sample sample = copy[0];
+			Assert.True(space.Contains(sample));
+			Assert.False(space.Contains(sample.Note));
+			Assert.Equal("one", sample.Name);
+			Assert.Equal(0.1 + 0.2, sample.Ratio);
+			Assert.Equal(1f / 3, sample.Single);
+			Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), sample.When);
+			Assert.Equal(new[] { 1, 2, 3 }, sample.Numbers);
+			Assert.Equal("first", sample.Notes[0].Text);
+			Assert.Null(sample.Notes[1]);
+			Assert.Equal(1, sample.Scores["a"]);
+			Assert.Equal(Shade.Blue, sample.Shade);
+			Assert.Equal("note", sample.Note.Text);
+			Assert.Equal(5, sample.Spot.X);
+			Assert.Equal("in spot", sample.Spot.Targets[0].Text);
+			Assert.Equal("title", sample.Title);
+			Assert.Throws<NotSupportedException>(() => space.Add(new Sample()));
+		}
+
+		[Fact]
+		public void RemoveAndClearLeaveAnEmptyLibraryThatOpens()
+		{
+			ObjectSpace space = SampleSpace.OpenNew();
+			string file = space.FileName;
+			Sample one = new Sample { Name = "one" };
+			space.Add(one);
+			space.Add(new Sample { Name = "two" });
+			space.Add(new Sample { Name = "three" });
+			Assert.True(space.Remove(one));
+			Assert.False(space.Remove(one));
+			space.Save();
+			space.Close();
+
+			space = SampleSpace.Open(file);
+			Assert.Equal(new[] { "three", "two" }, space.Cast<Sample>().Select(s => s.Name).OrderBy(n => n));
+			space.Clear();
+			space.Save();
+			space.Close();
+			Assert.Equal(0, SampleSpace.Open(file).Count);
+		}
+
+		[Fact]
+		public void DumpWritesTheItemsToANewLibrary()
+		{
+			string file = SampleSpace.NewFile();
+			SampleSpace.Create().Dump(file, new object[] { SampleSpace.NewSample("one"), SampleSpace.NewSample("two") });
+
+			Assert.Equal(2, SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly).Count);
+		}
+
+		[Fact]
+		public void CompactObjectLibraryKeepsTheObjects()
+		{
+			ObjectSpace space = SampleSpace.OpenNew();
+			string file = space.FileName;
+			space.Add(SampleSpace.NewSample("one"));
+			space.Save();
+			space.Close();
+
+			space.CompactObjectLibrary(file);
+			space.Open(file, ObjectSpaceOpenMode.ReadOnly);
+			Assert.Equal("one", space.Cast<Sample>().Single().Name);
+			Assert.False(File.Exists(Path.ChangeExtension(file, "compact")));
 		}
 	}
 }

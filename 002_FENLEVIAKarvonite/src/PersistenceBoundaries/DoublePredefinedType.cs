@@ -29,7 +29,7 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 
     internal override string Serialize(object instance)
     {
-      return ((double)instance).ToString(NumberFormatInfo.InvariantInfo);
+      return ((double)instance).ToString("R", NumberFormatInfo.InvariantInfo);
     }
   }
 }

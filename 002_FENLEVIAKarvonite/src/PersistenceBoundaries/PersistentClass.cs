@@ -129,8 +129,9 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 			foreach(PersistentDataMember member in this.allMembers.Values)
 			{
 				// This is true when any member holds a persistent class directly, as a collection
-				// item, or as a dictionary key or value. The loop stops at the first such member.
-				this.hasPersistentClasses = member.TypeKind == CompliantTypeKind.Class ||
+				// item, as a dictionary key or value, or may hold one inside a structure. The loop
+				// stops at the first such member.
+				this.hasPersistentClasses = member.TypeKind == CompliantTypeKind.Class || member.TypeKind == CompliantTypeKind.Structure ||
 					(member.TypeKind == CompliantTypeKind.Collection && member.CollectionItemInfo[0].TypeKind == CompliantTypeKind.Class) ||
 					(member.TypeKind == CompliantTypeKind.Dictionary && (member.CollectionItemInfo[0].TypeKind == CompliantTypeKind.Class || member.CollectionItemInfo[1].TypeKind == CompliantTypeKind.Class));
 				if(this.hasPersistentClasses)

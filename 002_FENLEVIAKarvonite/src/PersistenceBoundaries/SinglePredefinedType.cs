@@ -79,7 +79,7 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
         internal override string Serialize(object instance)
         {
             // Uses the invariant culture so the decimal separator is always '.'.
-            return ((float)instance).ToString(NumberFormatInfo.InvariantInfo);
+            return ((float)instance).ToString("R", NumberFormatInfo.InvariantInfo);
         }
 
         #endregion
