@@ -1167,8 +1167,9 @@ namespace PersistenceModelEditor.Controls
         {
             // DragOver moves the selection to whatever node is under the cursor. While a drag is
             // in progress, the Selected flags, tooltip and SelectedElementChanged must not follow
-            // those transient selections.
-            if (dragElement != null)
+            // those transient selections. Mono selects a clicked node after MouseDown has set
+            // dragElement, so a selection made by the mouse itself still counts.
+            if (dragElement != null && e.Action != TreeViewAction.ByMouse)
                 return;
             bool hasNonEmptySelection = tvModel.SelectedNode != null;
             OnSelect();
@@ -1380,6 +1381,9 @@ namespace PersistenceModelEditor.Controls
             Color color = tvModel.ForeColor;
             if ((e.State & TreeNodeStates.Focused) != 0)
             {
+                // The text is drawn in the background colour, on a highlight painted here (Mono
+                // does not paint one under owner-drawn text).
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
                 color = tvModel.BackColor;
             }
             Size textSize = TextRenderer.MeasureText(e.Node.Text, tvModel.Font);
