@@ -1,10 +1,7 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using FENLEVIA.Karvonite.Modeling;
-using FENLEVIA.Karvonite.PersistenceBoundaries;
 using PersistenceModelEditor;
 using PersistenceModelEditor.Controls;
 using Tests.Modeling;
