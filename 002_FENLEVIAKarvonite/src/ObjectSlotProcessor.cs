@@ -536,8 +536,9 @@ namespace FENLEVIA.Karvonite
             }
             else
             {
-                // Set slot as public.
+                // Set slot as public and mark it changed so the next save writes the new visibility.
                 slot.Visibility = ObjectSlotVisibility.Public;
+                this.changeTrackingService.GetTrackedSlot(slot.Identity).EnsureModified();
             }
 
             #endregion
@@ -755,7 +756,7 @@ namespace FENLEVIA.Karvonite
 
             // Is we are expecting changes from the processor, we must look first into its changes in order
             // to refresh those objects that are not modified by the processor.
-            if (refreshMode == RefreshMode.KeepChanges)
+            if (refreshMode == RefreshMode.KeepChanges && this.allowChanges)
             {
                 // The return value is discarded; the call is needed only for its effect on the
                 // change tracking service.
@@ -765,8 +766,8 @@ namespace FENLEVIA.Karvonite
             // Get updated slots.
             var dirtySlots = this.remoteChangeTrackingService.GetChanges(this.objectLibrary.IndexEntries);
 
-            // Clear undo stack.
-            this.UndoService.Clear();
+            // Clear undo stack (a read-only processor has none).
+            this.UndoService?.Clear();
 
             // Synchronize slots with indices.
             SynchronizeSlots();
@@ -789,15 +790,13 @@ namespace FENLEVIA.Karvonite
 
                     // Records the current information retrieved for the specified object. This ensures following
                     // refreshing operations only detect up-coming changes.
-                    this.changeTrackingService.RefreshSnapshot(identity);
+                    this.changeTrackingService?.RefreshSnapshot(identity);
                 }
             }
 
             // Close the file.
             if (!isOpen)
             {
-                // This uses changeTrackingService without a null check, which relies on
-                // concurrency being used together with allowChanges.
                 this.objectLibrary.Close();
             }
         }

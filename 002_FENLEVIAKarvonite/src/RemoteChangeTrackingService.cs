@@ -110,7 +110,8 @@ namespace FENLEVIA.Karvonite
                 }
             }
 
-            return false;
+            // A tracked identity missing from the entries was deleted by another entity.
+            return this.slotVersionInfo.Keys.Except(indexEntries.Select(indexEntry => indexEntry.Identity)).Any();
         }
 
         /// <summary>

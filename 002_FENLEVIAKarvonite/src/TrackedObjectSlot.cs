@@ -38,7 +38,7 @@ namespace FENLEVIA.Karvonite
 			this.snapshot = new Snapshot(this.slot);
 		}
 
-		private void EnsureModified()
+		internal void EnsureModified()
 		{
 			if(this.state == ObjectState.Unchanged)
 			{
@@ -151,10 +151,10 @@ namespace FENLEVIA.Karvonite
 			// No need to check if the object was deleted because it is excluded from ChangeTrackingService.
 			// Also if the object is new compare would be cheaper and more reliable.
 
-			// Compare only unchanged objects
-			if(this.state == ObjectState.Unchanged)
+			// Compare unchanged and modified objects, so the changed members are collected again after each edit
+			if(this.state == ObjectState.Unchanged || this.state == ObjectState.Modified)
 			{
-				// Only an unchanged object has a snapshot to compare against. A mismatch moves it
+				// Only these objects have a snapshot to compare against. A mismatch moves it
 				// to Modified, and that state does not revert until AcceptChanges.
 				if(this.snapshot.GetState(this.changedDataMembers) == SnapshotState.DoesNotMatchSource)
 				{
