@@ -123,8 +123,8 @@ namespace FENLEVIA.Karvonite
 
 		internal void RefreshSnapshot()
 		{
-			// Only unchanged objects have snapshots. If called for other states simply ignore.
-			if(this.snapshot != null)
+			// Only unchanged objects take the refreshed values as their baseline. If called for other states simply ignore.
+			if(this.state == ObjectState.Unchanged)
 			{
 				this.snapshot.ReadValuesFromInstance();
 			}
