@@ -342,6 +342,7 @@ namespace PersistenceModelEditor.Controls
             tvModel.SelectedNode.Tag = field;
             Select(field);
             RefreshNode(tvModel.SelectedNode);
+            UpdateCommands();
             DoRenameAction();
         }
 
@@ -351,6 +352,7 @@ namespace PersistenceModelEditor.Controls
             tvModel.SelectedNode.Tag = property;
             Select(property);
             RefreshNode(tvModel.SelectedNode);
+            UpdateCommands();
             DoRenameAction();
         }
 
