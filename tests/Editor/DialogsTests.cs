@@ -16,7 +16,6 @@ namespace Tests.Editor
 	/// The model view's dialogs on models of SampleLibrary, driven through their internal members.
 	/// The ones whose OK handler runs are shown modeless.
 	/// </summary>
-	[Collection("Editor")]
 	public class DialogsTests
 	{
 		static TreeNode Child(TreeNode parent, string text)

@@ -9,13 +9,6 @@ using Xunit;
 
 namespace Tests.Editor
 {
-    /// <summary>
-    /// The editor's forms share static state (IDE, formIDE.Model) and one UI thread model, so
-    /// their tests run one at a time.
-    /// </summary>
-    [CollectionDefinition("Editor", DisableParallelization = true)]
-    public class EditorCollection { }
-
     internal static class EditorFixture
     {
         /// <summary>

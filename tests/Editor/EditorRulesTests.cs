@@ -12,7 +12,6 @@ namespace Tests.Editor
     /// The rules the editor's jobs rest on: the recent list, the navigation history, the menu
     /// separators, the node order and the search.
     /// </summary>
-    [Collection("Editor")]
     public class EditorRulesTests
     {
         [Fact]

@@ -15,7 +15,6 @@ namespace Tests.Editor
     /// One test a job of the main window, through formIDE and the model view as the program
     /// joins them. File dialogs and message boxes are left out (they are modal).
     /// </summary>
-    [Collection("Editor")]
     public class FormIDETests
     {
         [Fact]

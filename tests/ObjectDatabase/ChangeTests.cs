@@ -3,7 +3,6 @@ using Xunit;
 
 namespace Tests.ObjectDatabase
 {
-	[Collection(SampleSpace.Collection)]
 	public class ChangeTests
 	{
 		[Fact]

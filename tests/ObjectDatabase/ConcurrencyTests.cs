@@ -2,10 +2,6 @@ using System.Linq;
 using FENLEVIA.Karvonite;
 using Xunit;
 
-// The object database keeps static state (ObjectGraph's scan, XmlManager's settings) and is not
-// thread-safe, so test classes that use it must not run in parallel.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests.ObjectDatabase
 {
 	public class ConcurrencyTests

@@ -10,9 +10,6 @@ namespace Tests.ObjectDatabase
 	{
 		internal const string ModelName = "ObjectDatabase.Sample.kvtmodel";
 
-		// ObjectGraph scans through shared static state, so the object database tests run one at a time in this collection.
-		internal const string Collection = "ObjectDatabase";
-
 		internal static ObjectSpace Create()
 		{
 			return new ObjectSpace(ModelName, "Tests");

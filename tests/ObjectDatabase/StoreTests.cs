@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Tests.ObjectDatabase
 {
-	[Collection(SampleSpace.Collection)]
 	public class StoreTests
 	{
 		[Fact]
