@@ -117,12 +117,10 @@ namespace FENLEVIA.Karvonite
 
                 // Copy all xml data to the actual data stream.
                 actualData.SetLength(0);
-                // The StreamWriter is not disposed, so the output stream stays open for the
-                // caller.
-                var writer = new StreamWriter(actualData);
-                // Only the root is written, with no XML declaration.
-                writer.Write(docActualData.Root.ToString());
-                writer.Flush();
+                // Only the root is written, through the library's writer settings (no XML
+                // declaration, no character checking); the output stream stays open for the caller.
+                using (XmlWriter writer = XmlManager.CreateWriter(actualData, false))
+                    docActualData.Root.WriteTo(writer);
             }
             finally
             {

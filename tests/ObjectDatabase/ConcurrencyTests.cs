@@ -85,6 +85,24 @@ namespace Tests.ObjectDatabase
 		}
 
 		[Fact]
+		public void AConcurrencySaveAfterAnEditKeepsANullCharAndAControlCharacter()
+		{
+			string file = SampleSpace.NewFile();
+			ObjectSpace space = SampleSpace.Open(file, concurrency: true);
+			Sample sample = SampleSpace.NewSample("a\u0001b");
+			space.Add(sample);
+			space.Save();
+			sample.Number = 8;
+			space.Save();
+			space.Close();
+
+			Sample stored = Only(SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly));
+			Assert.Equal('\0', stored.Letter);
+			Assert.Equal("a\u0001b", stored.Name);
+			Assert.Equal(8, stored.Number);
+		}
+
+		[Fact]
 		public void AddingAReferencedObjectMakesItPublicOnDisk()
 		{
 			string file = NewLibrary(SampleSpace.NewSample("one"));

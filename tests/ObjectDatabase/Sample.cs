@@ -35,6 +35,7 @@ namespace Tests.ObjectDatabase
 		public Shade Shade;
 		public Note Note;
 		public Spot Spot;
+		public char Letter;
 
 		public string Title { get; set; }
 	}
