@@ -196,6 +196,33 @@ namespace Tests.Editor
 		}
 
 		[Fact]
+		public void AddDefaultsAddsThePlatformsPathsFromTheShippedFile()
+		{
+			// The provider reads the file beside the running exe. Under the test host that exe is
+			// the host's, so the file the editor ships (copied here by the build) is put beside it.
+			string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReferencePaths.xml");
+			string besideExe = Path.Combine(Application.StartupPath, "ReferencePaths.xml");
+			bool staged = Path.GetFullPath(besideExe) != Path.GetFullPath(shipped);
+			if (staged)
+				File.Copy(shipped, besideExe, true);
+			Model model = Model.CreateModel(Path.Combine(Samples.NewFolder(), "m.kvtmodel"), TargetPlatform.NETFramework35Id);
+			using (ReferencePathsForm form = new ReferencePathsForm())
+			{
+				form.Model = model;
+				form.Show();
+				EditorFixture.Field<Button>(form, "btnDefaults").PerformClick();
+				if (staged)
+					File.Delete(besideExe);
+				string[] paths = form.lbPaths.Items.Cast<string>().ToArray();
+				Assert.Equal(3, paths.Length);
+				Assert.All(paths, path => Assert.DoesNotContain("%", path));
+				Assert.EndsWith(@"\Reference Assemblies\Microsoft\Framework\v3.5", paths[0]);
+				Assert.EndsWith(@"\Reference Assemblies\Microsoft\Framework\v3.0", paths[1]);
+				Assert.EndsWith(@"\Microsoft.NET\Framework\v2.0.50727", paths[2]);
+			}
+		}
+
+		[Fact]
 		public void TargetPlatformsKeepTheDefaultAndApplyInOneUndoStep()
 		{
 			using (formIDE editor = EditorFixture.ShowEditor(EditorFixture.NewModelFile()))

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -161,6 +162,13 @@ namespace Tests.Editor
             finally { form.Dispose(); }
         }
 
+        static void Search(formIDE form, string text)
+        {
+            form.tscbSearch.Text = text;
+            typeof(formIDE).GetMethod("tscbSearch_KeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(form, new object[] { form.tscbSearch, new KeyEventArgs(Keys.Enter) });
+        }
+
         [Fact]
         public void SearchFindsStepsThroughAndClears()
         {
@@ -170,9 +178,7 @@ namespace Tests.Editor
             try
             {
                 var view = form.modelViewControl1;
-                form.tscbSearch.Text = " CUSTOMER ";
-                typeof(formIDE).GetMethod("tscbSearch_KeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(form, new object[] { form.tscbSearch, new KeyEventArgs(Keys.Enter) });
+                Search(form, " CUSTOMER ");
                 string first = view.SelectedElement.Name;
                 form.tsbSearchNext.PerformClick();
                 string second = view.SelectedElement.Name;
@@ -186,6 +192,63 @@ namespace Tests.Editor
                 Assert.Equal("", form.tscbSearch.Text);
                 Assert.False(form.tsbSearchNext.Enabled);
                 Assert.All(Tree(form).GetAllNodes(), node => Assert.Equal(Tree(form).ForeColor, node.ForeColor));
+            }
+            finally { form.Dispose(); }
+        }
+
+        [Fact]
+        public void SearchStepsThroughTheHitsUnderAReferencesFolder()
+        {
+            string file;
+            NewSampleModel(out file);
+            var form = ShowEditor(file);
+            try
+            {
+                Search(form, "reference");
+                var visited = new List<TreeNode>();
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Same(Tree(form), Tree(form).SelectedNode.TreeView);
+                    visited.Add(Tree(form).SelectedNode);
+                    form.tsbSearchNext.PerformClick();
+                }
+                Assert.Equal(new[] { "References", "SampleReference", "References" }, visited.Select(node => node.Text));
+                Assert.Equal(SystemColors.HotTrack, visited[1].ForeColor);
+            }
+            finally { form.Dispose(); }
+        }
+
+        [Fact]
+        public void TasksAndViewOptionsAreOffWithNoModel()
+        {
+            var form = ShowEditor();
+            try
+            {
+                var view = form.modelViewControl1;
+                Control[] controls = { Field<LinkLabel>(view, "llAddAnAssembly"), Field<LinkLabel>(view, "llAddTypesAndMembers"),
+                    Field<LinkLabel>(view, "llReloadAssemblies"), Field<ComboBox>(view, "comboLanguage"), Field<RadioButton>(view, "rbViewDisplayNameAndType") };
+                Assert.All(controls, control => Assert.False(control.Enabled));
+                form.OpenModel(NewModelFile());
+                Assert.All(controls, control => Assert.True(control.Enabled));
+                form.tsmiClose.PerformClick();
+                Assert.All(controls, control => Assert.False(control.Enabled));
+            }
+            finally { form.Dispose(); }
+        }
+
+        [Fact]
+        public void CloseEmptiesTheErrorList()
+        {
+            string file;
+            NewSampleModel(out file, true);
+            var form = ShowEditor(file);
+            try
+            {
+                var rows = Field<ListView>(Field<ErrorListControl>(form.modelViewControl1, "errorListControl1"), "lvErrors").Items;
+                Assert.NotEmpty(rows);
+                form.tsmiClose.PerformClick();
+                Assert.Null(formIDE.Model);
+                Assert.Empty(rows);
             }
             finally { form.Dispose(); }
         }

@@ -641,12 +641,13 @@ namespace PersistenceModelEditor.Controls
 
                 }
                 Sort();
-                errorListControl1.Populate(this, model);
             }
             finally
             {
                 // Runs even when the model is null or population stops early. This keeps the
-                // update count balanced and brings node images and command states up to date.
+                // update count balanced and brings the error list (a null model clears it), node
+                // images and command states up to date.
+                errorListControl1.Populate(this, model);
                 RefreshNodes();
                 EndUpdate();
                 UpdateCommands();
@@ -788,8 +789,10 @@ namespace PersistenceModelEditor.Controls
 
         void UpdateCommands()
         {
-            // There is nothing to enable before a model is set, so the constructor's call returns
-            // here.
+            // The Tasks and View Options panel is live only while a model is set. The context
+            // menu's commands have nothing to enable before that, so the constructor's call
+            // returns here.
+            panelEx1.Enabled = model != null;
             if (model == null)
                 return;
             bool isSelected = this.SelectedElement != null;
@@ -828,16 +831,7 @@ namespace PersistenceModelEditor.Controls
                 node.Text = element.DisplayName;
             }
 
-            // Search hits are drawn in the HotTrack colour, and every other node reverts to the
-            // tree's colour. This is how a new search clears the old highlights.
-            if (searchedHashSet.Contains(node))
-            {
-                node.ForeColor = System.Drawing.SystemColors.HotTrack;
-            }
-            else
-            {
-                node.ForeColor = tvModel.ForeColor;
-            }
+            PaintSearchHit(node);
             
             if(element == null)
                 return;
@@ -1014,6 +1008,20 @@ namespace PersistenceModelEditor.Controls
             }
         }
 
+        void PaintSearchHit(TreeNode node)
+        {
+            // Search hits are drawn in the HotTrack colour, and every other node reverts to the
+            // tree's colour. This is how a new search clears the old highlights.
+            if (searchedHashSet.Contains(node))
+            {
+                node.ForeColor = System.Drawing.SystemColors.HotTrack;
+            }
+            else
+            {
+                node.ForeColor = tvModel.ForeColor;
+            }
+        }
+
         internal event EventHandler SelectedElementChanged;
 
         void OnModelChanged()
@@ -1054,8 +1062,10 @@ namespace PersistenceModelEditor.Controls
             finally
             {
                 // Runs on every path, including the blank one, so highlights from the previous
-                // search are repainted away.
-                RefreshNodes();
+                // search are repainted away. Only the colours are repainted: RefreshNodes would
+                // rebuild the References folders and detach the hits found there.
+                foreach (TreeNode node in tvModel.GetAllNodes())
+                    PaintSearchHit(node);
             }
         }
 
