@@ -313,7 +313,8 @@ namespace PersistenceModelEditor
             if (searchCount == 0)
                 return;
             searchIndex = (searchIndex + 1) % searchCount;
-            modelViewControl1.SelectSearchedItem(searchIndex);
+            if (!modelViewControl1.SelectSearchedItem(searchIndex))
+                Search(tscbSearch.Text);
         }
 
         private void tsbSearchPrevious_Click(object sender, EventArgs e)
@@ -321,7 +322,8 @@ namespace PersistenceModelEditor
             if (searchCount == 0)
                 return;
             searchIndex = (searchIndex + searchCount - 1) % searchCount;
-            modelViewControl1.SelectSearchedItem(searchIndex);
+            if (!modelViewControl1.SelectSearchedItem(searchIndex))
+                Search(tscbSearch.Text);
         }
 
         private void tsbClearSearch_Click(object sender, EventArgs e)

@@ -219,6 +219,24 @@ namespace Tests.Editor
         }
 
         [Fact]
+        public void SearchStepsThroughTheHitsAfterTheTreeIsRebuilt()
+        {
+            string file;
+            NewSampleModel(out file);
+            var form = ShowEditor(file);
+            try
+            {
+                Search(form, "customer");
+                Field<RadioButton>(form.modelViewControl1, "rbViewDisplayNameAndType").PerformClick();
+                form.tsbSearchNext.PerformClick();
+                form.tsbSearchPrevious.PerformClick();
+                Assert.Same(Tree(form), Tree(form).SelectedNode.TreeView);
+                Assert.Contains("Customer", Tree(form).SelectedNode.Text);
+            }
+            finally { form.Dispose(); }
+        }
+
+        [Fact]
         public void TasksAndViewOptionsAreOffWithNoModel()
         {
             var form = ShowEditor();

@@ -1135,11 +1135,16 @@ namespace PersistenceModelEditor.Controls
             }
         }
 
-        internal void SelectSearchedItem(int index)
+        internal bool SelectSearchedItem(int index)
         {
-            // index must lie within the hits of the last SearchNodes call.
+            // index must lie within the hits of the last SearchNodes call. A rebuild of the tree
+            // since then (Populate, or an assembly's References folder) leaves detached hits: false
+            // is returned and nothing is selected, so the caller searches again.
+            if (searchedList.Exists(node => node.TreeView != tvModel))
+                return false;
             tvModel.SelectedNode = searchedList[index];
             tvModel.SelectedNode.EnsureVisible();
+            return true;
         }
 
         internal void Sort()
