@@ -267,7 +267,7 @@ namespace FENLEVIA.UndoSystem
 			if (count > redoBlocks.Count)
 			{
 				throw new ArgumentOutOfRangeException(
-					"Not enough redo blocks.", "count");
+					"count", "Not enough redo blocks.");
 			}
 
 			// While the batch counter is above zero, each inner Redo moves a block between stacks
@@ -389,7 +389,7 @@ namespace FENLEVIA.UndoSystem
 			if (count > undoBlocks.Count)
 			{
 				throw new ArgumentOutOfRangeException(
-					"Not enough undo blocks.", "count");
+					"count", "Not enough undo blocks.");
 			}
 
 			// As in Redo(int), count minus one blocks move to the redo stack without executing,
