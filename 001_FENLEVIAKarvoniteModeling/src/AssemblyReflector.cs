@@ -945,9 +945,8 @@ namespace FENLEVIA.Karvonite.Modeling
             if (type.IsGenericType)
             {
                 // Strips the generic arity suffix from the reflected name, e.g. "Dictionary`2"
-                // becomes "Dictionary". Exactly two characters are cut, so a type with ten or more
-                // type parameters keeps part of its suffix.
-                name = name.Substring(0, name.Length - 2);
+                // becomes "Dictionary". A type nested in a generic class may have no suffix.
+                name = name.Split('`')[0];
                 string typeArgumentOpenToken = GetTypeArgumentOpenToken();
                 string typeArgumentClosedToken = GetTypeArgumentClosedToken();
                 Type[] genericArguments = type.GetGenericArguments();

@@ -168,11 +168,12 @@ namespace FENLEVIA.Karvonite.Modeling {
         }
 
         /// <summary>
-        /// Checks whether or not the specified name already exists as a child of this element's parent.
+        /// Checks whether or not the specified name, trimmed as Name stores it, already exists as a
+        /// child of this element's parent.
         /// </summary>
         public bool NameExists(string name) {
             if(this.Parent != null) {
-                ModelElement element = this.Parent.Elements.Find(name);
+                ModelElement element = this.Parent.Elements.Find(name.Trim());
 
                 // Finding this very element under that name does not count as a clash, so keeping
                 // the current name does not fail. The cast forces a reference comparison instead
@@ -231,8 +232,8 @@ namespace FENLEVIA.Karvonite.Modeling {
                     return;
                 }
 
-                // The duplicate check uses the untrimmed value, while the stored name is trimmed.
-                // For example, " Foo" passes this check even if a sibling is named "Foo".
+                // The duplicate check trims the value, the same as the stored name, so " Foo" is
+                // refused when a sibling is named "Foo".
                 if(this.NameExists(value)) {
                     throw new ArgumentException(string.Format("The name '{0}' is already in use.", value), "value");
                 }
@@ -250,8 +251,12 @@ namespace FENLEVIA.Karvonite.Modeling {
                 // The undo scope wraps OnRename, so any renames that a derived class makes there
                 // fall into the same undo step.
                 this.Model.UndoEngine.BeginUndoScope(message);
-                this.name = this.OnRename(newName);
-                this.Model.UndoEngine.EndUndoScope();
+                try {
+                    this.name = this.OnRename(newName);
+                }
+                finally {
+                    this.Model.UndoEngine.EndUndoScope();
+                }
 
                 model.OnChanged();
             }

@@ -59,7 +59,7 @@ namespace FENLEVIA.Karvonite.Modeling
             {
                 throw new ArgumentException("Duplicates not allowed.", "item");
             }
-            ModelElement existing = Find(item.Name);
+            ModelElement existing = Find(item.NameKey);
             if (existing != null)
             {
                 throw new ArgumentException("Duplicated name.", "item");

@@ -158,13 +158,17 @@ namespace FENLEVIA.Karvonite.Modeling {
 
             this.implements = string.Join(", ", interfaces);
 
-            // When the base type is null, baseType and inherits keep their previous values instead
-            // of being cleared.
+            // When the base type is null, baseType and inherits are cleared, so a base type found
+            // by an earlier refresh does not remain.
             if(this.reflectedType.BaseType != null) {
                 // The result may be null when the base type has no element in the model; it is
                 // then written as BaseClassId 0.
                 this.baseType = this.Model.FindTypeElement(this.reflectedType.BaseType);
                 this.inherits = this.reflectedType.BaseType.FullDisplayName;
+            }
+            else {
+                this.baseType = null;
+                this.inherits = string.Empty;
             }
         }
 

@@ -54,6 +54,7 @@ namespace Tests.Modeling
 			Assert.True(name.NameExists("Age"));
 			Assert.False(name.NameExists("Name"));
 			Assert.Throws<ArgumentException>(() => name.Name = "Age");
+			Assert.Throws<ArgumentException>(() => name.Name = " Age ");
 			name.Name = "Phones";
 			Assert.Equal("Phones", name.Name);
 			Assert.Equal("Rename Field 'Name' to 'Phones'", model.UndoEngine.UndoActionName);
