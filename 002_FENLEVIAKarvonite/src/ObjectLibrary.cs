@@ -42,7 +42,7 @@ namespace FENLEVIA.Karvonite {
 
         /// <summary>
         /// The transaction file is deleted only after the new index is written, so a failure before
-        /// that point leaves it in place for rollback on the next open.
+        /// that point leaves it in place for rollback, by Save or, after a crash, on the next open.
         /// </summary>
         private void CommitTransaction() {
             using (MemoryStream stream = GetIndexStream()) {
@@ -338,11 +338,18 @@ namespace FENLEVIA.Karvonite {
             }
 
             // Handle an uncommitted transaction, if any.
-            if (File.Exists(TransactionFileName)) {
-                RollbackTransaction();
-            }
+            try {
+                if (File.Exists(TransactionFileName)) {
+                    RollbackTransaction();
+                }
 
-            ReadIndex();
+                ReadIndex();
+            }
+            catch {
+                storage.Close();
+                indexEntries.Clear();
+                throw;
+            }
             isOpen = true;
         }
 
@@ -355,8 +362,8 @@ namespace FENLEVIA.Karvonite {
 
         /// <summary>
         /// Order matters: the transaction snapshot must be taken before any index entry or chunk
-        /// changes. On failure, the update ends without an index and the transaction file is kept
-        /// for rollback.
+        /// changes. On failure, the transaction is rolled back at once, so the file and the index
+        /// are as they were before the save, and a later save takes a new snapshot.
         /// </summary>
         internal void Save(IList<TrackedObjectSlot> changes, WriteObjectChunkAction onWriteObjectChunk, Action<int> onProgress) {
             ObjectLibraryHelper.CheckOpen(this);
@@ -370,6 +377,9 @@ namespace FENLEVIA.Karvonite {
             }
             catch {
                 storage.EndUpdate(null);
+                RollbackTransaction();
+                indexEntries.Clear();
+                ReadIndex();
                 throw;
             }
         }

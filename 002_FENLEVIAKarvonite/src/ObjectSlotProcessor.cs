@@ -137,11 +137,20 @@ namespace FENLEVIA.Karvonite
             // Initialize the object slot container.
             this.slotContainer = new ObjectSlotContainer(this.objectLibrary.IndexEntryCount);
 
-            // Synchronize all slots present in the object library index with those in the slot container.
-            SynchronizeSlots();
-            
-            // Load all public objects into memory.
-            LoadPublicObjectSlots(onProgress);
+            try
+            {
+                // Synchronize all slots present in the object library index with those in the slot container.
+                SynchronizeSlots();
+
+                // Load all public objects into memory.
+                LoadPublicObjectSlots(onProgress);
+            }
+            catch
+            {
+                // No processor is returned to close the library later.
+                this.objectLibrary.Close();
+                throw;
+            }
 
             // Close object library.
             if (!allowChanges || enableConcurrency)
@@ -251,13 +260,14 @@ namespace FENLEVIA.Karvonite
             #region Define local variables and record opening
 
             int count = 0;
+            EventHandler trackProgress = null;
             #region report progress
 
             // Check whether progress report is needed.
             if (onProgress != null)
             {
                 // Track loading progress.
-                this.ObjectReader.Deserialized += delegate
+                trackProgress = delegate
                 {
                     // Counts every deserialized object, including referenced private ones, so the
                     // total can pass the slot count; Math.Min caps it at 100.
@@ -278,6 +288,7 @@ namespace FENLEVIA.Karvonite
                         }
                     }
                 };
+                this.ObjectReader.Deserialized += trackProgress;
             }
             #endregion
 
@@ -321,7 +332,11 @@ namespace FENLEVIA.Karvonite
 
             #region report progress
             if (onProgress != null)
+            {
+                // Later deserializations (refreshes) no longer report to this caller.
+                this.ObjectReader.Deserialized -= trackProgress;
                 onProgress(100);
+            }
 
             #endregion
             #endregion
@@ -886,6 +901,9 @@ namespace FENLEVIA.Karvonite
         /// <param name="onProgress">The action to raise when the processor has made some progress.</param>
         internal void Save(Action<int> onProgress)
         {
+            // Check whether changes are allowed.
+            CheckAllowChanges();
+
             // Get changes to save.
             var changes = this.changeTrackingService.GetChanges();
 
@@ -897,25 +915,30 @@ namespace FENLEVIA.Karvonite
                 this.objectLibrary.Open();
             }
 
-            // Save all changes.
-            if (changes.Count > 0)
+            try
             {
-                // The callback lets the writer merge each object with the data another process
-                // stored.
-                this.objectLibrary.Save(changes, this.WriteObjectChunkCallback, onProgress);
+                // Save all changes.
+                if (changes.Count > 0)
+                {
+                    // The callback lets the writer merge each object with the data another process
+                    // stored.
+                    this.objectLibrary.Save(changes, this.WriteObjectChunkCallback, onProgress);
 
-                // Record saved state.
-                this.changeTrackingService.AcceptChanges();
+                    // Record saved state.
+                    this.changeTrackingService.AcceptChanges();
+                }
+
+                // Refresh persisted data in order ovewritting some of those changes saved to be considered.
+                Refresh(RefreshMode.Overwrite);
             }
-
-            // Refresh persisted data in order ovewritting some of those changes saved to be considered.
-            Refresh(RefreshMode.Overwrite);
-
-            // Close library.
-            if (this.enableConcurrency)
+            finally
             {
-                // Closed again to release the shared file.
-                this.objectLibrary.Close();
+                // Close library.
+                if (this.enableConcurrency)
+                {
+                    // Closed again to release the shared file, also when the save fails.
+                    this.objectLibrary.Close();
+                }
             }
         }
 
@@ -926,6 +949,9 @@ namespace FENLEVIA.Karvonite
         /// <param name="onProgress">The action to raise when the container has made some progress.</param>
         internal void SaveAndClose(Action<int> onProgress)
         {
+            // Check whether changes are allowed.
+            CheckAllowChanges();
+
             // Get changes to save.
             var changes = this.changeTrackingService.GetChanges();
 

@@ -90,6 +90,49 @@ namespace Tests.ObjectDatabase
 			Assert.Equal(0, SampleSpace.Open(file).Count);
 		}
 
+		// A save cancelled from its progress callback, after the first object was written, is
+		// cancelled again; the library then holds what the last completed save stored.
+		[Fact]
+		public void SavesCancelledMidwayLeaveTheLastSavedObjects()
+		{
+			ObjectSpace space = SampleSpace.OpenNew();
+			string file = space.FileName;
+			Sample one = new Sample { Name = "one" }, two = new Sample { Name = "two" };
+			space.Add(one);
+			space.Add(two);
+			space.Save();
+
+			one.Name = new string('1', 500);
+			two.Name = new string('2', 500);
+			Action<int> cancel = value => { if(value > 0) throw new OperationCanceledException(); };
+			Assert.Throws<OperationCanceledException>(() => space.Save(cancel));
+			Assert.Throws<OperationCanceledException>(() => space.Save(cancel));
+			space.Close();
+
+			space = SampleSpace.Open(file);
+			Assert.Equal(new[] { "one", "two" }, space.Cast<Sample>().Select(s => s.Name).OrderBy(n => n));
+		}
+
+		// A read-only open cannot roll back the transaction record a save leaves when it stops
+		// (here copied while the save runs); it fails and releases the file, so a read-write open
+		// then rolls the save back.
+		[Fact]
+		public void AnOpenThatCannotRollBackReleasesTheLibrary()
+		{
+			ObjectSpace space = SampleSpace.OpenNew();
+			string file = space.FileName, record = Path.ChangeExtension(file, "kvtrn");
+			Sample sample = new Sample { Name = "one" };
+			space.Add(sample);
+			space.Save();
+			sample.Number = 2;
+			space.Save(value => File.Copy(record, record + ".left", true));
+			space.Close();
+			File.Move(record + ".left", record);
+
+			Assert.Throws<NotSupportedException>(() => SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly));
+			Assert.Equal(0, SampleSpace.Open(file).Cast<Sample>().Single().Number);
+		}
+
 		[Fact]
 		public void DumpWritesTheItemsToANewLibrary()
 		{
