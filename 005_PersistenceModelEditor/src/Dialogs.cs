@@ -95,10 +95,11 @@ namespace PersistenceModelEditor
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 // The case-insensitive prefix match makes the path relative to formIDE.Model.Path.
-                // The +1 also drops the separator, so "C:\M" and "C:\M\Lib\A.dll" give
-                // "Lib\A.dll".
-                if (dlg.FileName.ToUpper().StartsWith(formIDE.Model.Path.ToUpper()))
-                    return dlg.FileName.Substring(formIDE.Model.Path.Length + 1);
+                // The folder is matched with one separator after it, so "C:\M" and
+                // "C:\M\Lib\A.dll" give "Lib\A.dll", and "C:\MLib\A.dll" stays whole.
+                string folder = formIDE.Model.Path.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                if (dlg.FileName.ToUpper().StartsWith(folder.ToUpper()))
+                    return dlg.FileName.Substring(folder.Length);
                 else
                     return dlg.FileName;
             }

@@ -47,6 +47,7 @@ namespace PersistenceModelEditor
             if (key == null) return false;
 
             var value = key.GetValue("Install");
+            key.Close();
             if (value == null) return false;
 
             var install = (int)value;

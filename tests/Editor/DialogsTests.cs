@@ -165,6 +165,38 @@ namespace Tests.Editor
 		}
 
 		[Fact]
+		public void AnAssemblyIsRelativeOnlyInsideTheModelFolder()
+		{
+			using (formIDE editor = EditorFixture.ShowEditor(EditorFixture.NewModelFile()))
+			{
+				string inside = Path.Combine(formIDE.Model.Path, "SampleLibrary.dll");
+				string sibling = Path.Combine(formIDE.Model.Path + "Libs", "SampleLibrary.dll");
+				Directory.CreateDirectory(Path.GetDirectoryName(sibling));
+				File.Copy(inside, sibling);
+				string Choose(string file)
+				{
+					// Mono's file dialog, once shown: the file name is typed and Open clicked.
+					EventHandler choose = null;
+					choose = delegate
+					{
+						Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+						if (shown == null)
+							return;
+						Application.Idle -= choose;
+						object dialog = shown.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(shown);
+						System.Reflection.FieldInfo Control(string name) => typeof(FileDialog).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+						((ComboBox)Control("fileNameComboBox").GetValue(dialog)).Text = file;
+						((Button)Control("openSaveButton").GetValue(dialog)).PerformClick();
+					};
+					Application.Idle += choose;
+					return Dialogs.OpenComponentFileDialog(formIDE.Model, "Add Assembly");
+				}
+				Assert.Equal("SampleLibrary.dll", Choose(inside));
+				Assert.Equal(sibling, Choose(sibling));
+			}
+		}
+
+		[Fact]
 		public void ReferencePathsResolveAReferenceAndUndoPutsTheOldPathsBack()
 		{
 			Model model = Model.CreateModel(Path.Combine(Samples.NewFolder(), "m.kvtmodel"), TargetPlatform.NETFramework40Id);

@@ -127,7 +127,7 @@ namespace Tests.Editor
         }
 
         [Fact]
-        public void ReloadFindsAnAssemblyThatCameBack()
+        public void AnAssemblyThatCameBackGetsItsReferencesAndReloadFindsIt()
         {
             string file;
             NewSampleModel(out file);
@@ -139,6 +139,12 @@ namespace Tests.Editor
                 var errors = Field<ListView>(Field<ErrorListControl>(form.modelViewControl1, "errorListControl1"), "lvErrors");
                 Assert.NotEmpty(errors.Items);
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Samples", "Library", "SampleLibrary.dll"), library);
+                // A refresh short of a reload puts the References folder back before the types.
+                Field<ComboBox>(form.modelViewControl1, "comboLanguage").SelectedIndex = 1;
+                TreeNode assembly = Tree(form).Nodes[0].Nodes[0];
+                Assert.Equal(new[] { "References", "SampleLibrary" }, assembly.Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.Contains("SampleReference", assembly.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.Contains("PremiumCustomer", NodeTexts(form));
                 form.tsmiReloadAssemblies.PerformClick();
                 Assert.Empty(errors.Items);
             }

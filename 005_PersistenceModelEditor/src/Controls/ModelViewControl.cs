@@ -862,8 +862,11 @@ namespace PersistenceModelEditor.Controls
                 }
                 if (File.Exists(assemblyElement.Path))
                 {
-                    // The References folder is taken to be the first child, as created by
-                    // CreateElementNode. Its children are rebuilt from scratch on every refresh.
+                    // The References folder is the first child, as created by CreateElementNode,
+                    // or put back here after a refresh removed it while the file was missing. Its
+                    // children are rebuilt from scratch on every refresh.
+                    if (node.Nodes.Count == 0 || node.Nodes[0].ImageIndex != (int)ImageIndex.References)
+                        node.Nodes.Insert(0, CreateNode("References", (int)ImageIndex.References, null));
                     node.Nodes[0].Nodes.Clear();
                     if (assemblyElement.ReflectedAssembly != null)
                     {

@@ -81,8 +81,10 @@ namespace PersistenceModelEditor.Presentation
       // skipped.
       if (bounds.Width == 0 || bounds.Height == 0)
         return;
-      LinearGradientBrush brush = new LinearGradientBrush(bounds, color1, color2, mode);
-      g.FillRectangle(brush, bounds);
+      using (LinearGradientBrush brush = new LinearGradientBrush(bounds, color1, color2, mode))
+      {
+        g.FillRectangle(brush, bounds);
+      }
     }
 
     internal static void PaintTaskPanel(Graphics g, Rectangle bounds)
