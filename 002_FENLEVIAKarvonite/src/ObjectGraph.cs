@@ -74,33 +74,41 @@ namespace FENLEVIA.Karvonite
 
     static void ScanCollection(PersistenceModel model, object instance, PersistentDataMember dataMember)
     {
-      if (dataMember.CollectionItemInfo[0].TypeKind == CompliantTypeKind.Class)
+      // Class and structure items, the kinds with a persistent type, may hold objects.
+      if (dataMember.CollectionItemInfo[0].PersistentType != null)
       {
         IList collection = dataMember.GetValue(instance) as IList;
 
         if (collection != null)
           for (int i = 0; i < collection.Count; i++)
-            Scan(model, collection[i], instance);
+            ScanItem(model, instance, dataMember.CollectionItemInfo[0], collection[i]);
       }
     }
 
     static void ScanDictionary(PersistenceModel model, object instance, PersistentDataMember dataMember)
     {
-      if (dataMember.CollectionItemInfo[0].TypeKind == CompliantTypeKind.Class ||
-          dataMember.CollectionItemInfo[1].TypeKind == CompliantTypeKind.Class)
+      if (dataMember.CollectionItemInfo[0].PersistentType != null ||
+          dataMember.CollectionItemInfo[1].PersistentType != null)
       {
         IDictionary dictionary = dataMember.GetValue(instance) as IDictionary;
 
         if (dictionary != null)
           foreach (DictionaryEntry dictionaryEntry in dictionary)
           {
-            if (dataMember.CollectionItemInfo[0].TypeKind == CompliantTypeKind.Class)
-              Scan(model, dictionaryEntry.Key, instance);
-
-            if (dataMember.CollectionItemInfo[1].TypeKind == CompliantTypeKind.Class)
-              Scan(model, dictionaryEntry.Value, instance);
+            ScanItem(model, instance, dataMember.CollectionItemInfo[0], dictionaryEntry.Key);
+            ScanItem(model, instance, dataMember.CollectionItemInfo[1], dictionaryEntry.Value);
           }
       }
+    }
+
+    // An object item is scanned; the members of a structure item are walked in place, as those of
+    // a structure member.
+    static void ScanItem(PersistenceModel model, object instance, CollectionItemInfo itemInfo, object item)
+    {
+      if (itemInfo.TypeKind == CompliantTypeKind.Class)
+        Scan(model, item, instance);
+      else if (itemInfo.TypeKind == CompliantTypeKind.Structure)
+        ScanMembers(model, item, itemInfo.PersistentType.AllMembers);
     }
 
     /// <summary>

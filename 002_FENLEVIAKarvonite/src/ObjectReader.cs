@@ -637,9 +637,10 @@ namespace FENLEVIA.Karvonite {
         private void ReadObject(XmlReader r, ref SerializationContext context, RefreshMode refreshMode) {
 
             int persistentTypeId = XmlConvert.ToInt32(r.GetAttribute("P"));
-            r.Read();
 
             if (persistentTypeId == context.PersistentType.Id) {
+
+                r.Read();
 
                 while (r.Name == "D") {
                     ReadDataMember(r, ref context, refreshMode);
@@ -649,6 +650,12 @@ namespace FENLEVIA.Karvonite {
                 // top-level object leaves it for the caller.
                 if (context.ObjectIdentity == 0)
                     r.Read();
+            }
+            else {
+
+                // An object stored with another persistent type is skipped whole, end element
+                // included, so its members are not read into the enclosing object.
+                r.Skip();
             }
         }
         #endregion

@@ -332,7 +332,12 @@ namespace FENLEVIA.Karvonite
                         // Set referenced object identity.
                         WriteDataMemberValue(w, SerializePersistentObject(memberValue));
                     }
-                    // If the check fails, the element has neither V nor N.
+                    else
+                    {
+                        // An object outside the model is stored as a null reference, since the
+                        // reader needs a value.
+                        WriteDataMemberValue(w, SerializePersistentObject(null));
+                    }
                     break;
             }
 
@@ -374,17 +379,30 @@ namespace FENLEVIA.Karvonite
                 w.WriteAttributeString("T1", keyItemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
                 w.WriteAttributeString("T2", valueItemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
 
+                // An entry whose key or value is an object outside the model is left out of both
+                // lists, as WriteCollectionItems would skip that item in one list only.
+                List<object> keys = new List<object>();
+                List<object> values = new List<object>();
+                foreach (DictionaryEntry entry in dictionary)
+                {
+                    if ((keyItemInfo.TypeKind != CompliantTypeKind.Class || ShouldWriteObject(entry.Key)) &&
+                        (valueItemInfo.TypeKind != CompliantTypeKind.Class || ShouldWriteObject(entry.Value)))
+                    {
+                        keys.Add(entry.Key);
+                        values.Add(entry.Value);
+                    }
+                }
+
                 // Save dictionary keys.
                 w.WriteStartElement("CL");
                 // Keys and values are written as two parallel lists; the reader pairs them by
                 // position.
-                WriteCollectionItems(w, dictionary.Keys, keyItemInfo);
+                WriteCollectionItems(w, keys, keyItemInfo);
                 w.WriteEndElement();
 
                 // Save dictionary values.
                 w.WriteStartElement("CL");
-                // Keys and Values enumerate in the same order for a single dictionary instance.
-                WriteCollectionItems(w, dictionary.Values, valueItemInfo);
+                WriteCollectionItems(w, values, valueItemInfo);
                 w.WriteEndElement();
             }
 

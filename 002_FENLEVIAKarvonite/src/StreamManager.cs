@@ -19,8 +19,8 @@ namespace FENLEVIA.Karvonite
 		}
 
 		/// <summary>
-		/// Copies exactly bytes from input, in 32 KB batches followed by a remainder. The code
-		/// assumes each Read fills the requested count.
+		/// Copies exactly bytes from input, in 32 KB batches followed by a remainder. Each batch is
+		/// read in full, as a Read may return fewer bytes than requested.
 		/// </summary>
 		internal static void CopyStream(Stream input, long bytes, Stream output)
 		{
@@ -28,8 +28,7 @@ namespace FENLEVIA.Karvonite
 
 			if(bytes <= bufferSize)
 			{
-				input.Read(buffer, 0, Convert.ToInt32(bytes));
-				output.Write(buffer, 0, Convert.ToInt32(bytes));
+				output.Write(buffer, 0, ReadBatch(input, buffer, Convert.ToInt32(bytes)));
 				return;
 			}
 
@@ -39,14 +38,27 @@ namespace FENLEVIA.Karvonite
 			int fullBatches = Convert.ToInt32(Decimal.Truncate((decimal)(bytes / bufferSize)));
 			for(int i = 0; i < fullBatches; i++)
 			{
-				totalCount += input.Read(buffer, 0, bufferSize);
-				output.Write(buffer, 0, bufferSize);
+				int count = ReadBatch(input, buffer, bufferSize);
+				totalCount += count;
+				output.Write(buffer, 0, count);
 			}
 
 			// The remainder is bytes minus what the full batches read, which is always under 32 KB
 			// here.
-			totalCount = input.Read(buffer, 0, Convert.ToInt32(bytes - totalCount));
+			totalCount = ReadBatch(input, buffer, Convert.ToInt32(bytes - totalCount));
 			output.Write(buffer, 0, Convert.ToInt32(totalCount));
+		}
+
+		// Reads count bytes into the buffer, or fewer only where the input ends.
+		static int ReadBatch(Stream input, byte[] buffer, int count)
+		{
+			int total = 0;
+			int read;
+			while(total < count && (read = input.Read(buffer, total, count - total)) > 0)
+			{
+				total += read;
+			}
+			return total;
 		}
 	}
 }

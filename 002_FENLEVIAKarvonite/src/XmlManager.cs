@@ -26,24 +26,28 @@ namespace FENLEVIA.Karvonite
 		};
 
 		/// <summary>
-		/// This writes to the shared static settings, so concurrent callers asking for different
-		/// closeInput values can affect each other. XmlReader.Create copies the settings at the
-		/// time of the call.
+		/// This writes to the shared static settings, so the settings are locked until the reader
+		/// is created. XmlReader.Create copies the settings at the time of the call.
 		/// </summary>
 		internal static XmlReader CreateReader(Stream input, bool closeInput)
 		{
-			readerSettings.CloseInput = closeInput;
-			return XmlReader.Create(input, readerSettings);
+			lock(readerSettings)
+			{
+				readerSettings.CloseInput = closeInput;
+				return XmlReader.Create(input, readerSettings);
+			}
 		}
 
 		/// <summary>
-		/// CloseOutput is also set on the shared static settings, which causes the same
-		/// interference between callers.
+		/// CloseOutput is also set on the shared static settings, which are locked the same way.
 		/// </summary>
 		internal static XmlWriter CreateWriter(Stream output, bool closeOutput)
 		{
-			writerSettings.CloseOutput = closeOutput;
-			return XmlWriter.Create(output, writerSettings);
+			lock(writerSettings)
+			{
+				writerSettings.CloseOutput = closeOutput;
+				return XmlWriter.Create(output, writerSettings);
+			}
 		}
 	}
 }

@@ -6,19 +6,6 @@ namespace Tests.ObjectDatabase
 {
 	public class ConcurrencyTests
 	{
-		static string NewLibrary(params Sample[] samples)
-		{
-			string file = SampleSpace.NewFile();
-			ObjectSpace space = SampleSpace.Open(file);
-			foreach(Sample sample in samples)
-			{
-				space.Add(sample);
-			}
-			space.Save();
-			space.Close();
-			return file;
-		}
-
 		static Sample Only(ObjectSpace space)
 		{
 			return space.Cast<Sample>().Single();
@@ -27,7 +14,7 @@ namespace Tests.ObjectDatabase
 		[Fact]
 		public void RefreshKeepsOrOverwritesLocalChangesAfterARemoteSave()
 		{
-			string file = NewLibrary(SampleSpace.NewSample("one"));
+			string file = SampleSpace.NewLibrary(SampleSpace.NewSample("one"));
 			ObjectSpace a = SampleSpace.Open(file, concurrency: true);
 			ObjectSpace b = SampleSpace.Open(file, concurrency: true);
 			Sample inA = Only(a), inB = Only(b);
@@ -52,7 +39,7 @@ namespace Tests.ObjectDatabase
 		[Fact]
 		public void ReadOnlySpaceSeesARemoteDeletionAndRefreshes()
 		{
-			string file = NewLibrary(SampleSpace.NewSample("one"), SampleSpace.NewSample("two"));
+			string file = SampleSpace.NewLibrary(SampleSpace.NewSample("one"), SampleSpace.NewSample("two"));
 			ObjectSpace reader = SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly, true);
 			ObjectSpace writer = SampleSpace.Open(file, concurrency: true);
 			writer.Remove(writer.Cast<Sample>().First(s => s.Name == "two"));
@@ -66,7 +53,7 @@ namespace Tests.ObjectDatabase
 		[Fact]
 		public void EditsBeforeAndAfterHasChangesAndARefreshAreAllSaved()
 		{
-			string file = NewLibrary(SampleSpace.NewSample("one"));
+			string file = SampleSpace.NewLibrary(SampleSpace.NewSample("one"));
 			ObjectSpace a = SampleSpace.Open(file, concurrency: true);
 			ObjectSpace b = SampleSpace.Open(file, concurrency: true);
 			Only(a).Number = 2;
@@ -105,7 +92,7 @@ namespace Tests.ObjectDatabase
 		[Fact]
 		public void AddingAReferencedObjectMakesItPublicOnDisk()
 		{
-			string file = NewLibrary(SampleSpace.NewSample("one"));
+			string file = SampleSpace.NewLibrary(SampleSpace.NewSample("one"));
 			ObjectSpace space = SampleSpace.Open(file);
 			Note note = Only(space).Note;
 			Assert.Empty(space.OfType<Note>());

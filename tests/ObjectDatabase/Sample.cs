@@ -22,6 +22,11 @@ namespace Tests.ObjectDatabase
 		public string Text;
 	}
 
+	// A class outside the test model.
+	public class Draft : Note
+	{
+	}
+
 	public class Sample
 	{
 		public string Name;
@@ -36,7 +41,11 @@ namespace Tests.ObjectDatabase
 		public Note Note;
 		public Spot Spot;
 		public char Letter;
+		public Dictionary<string, Note> Links;
+		public List<Spot> Spots;
+		public Dictionary<string, Spot> Places;
 
 		public string Title { get; set; }
+		public int[] Marks { get; set; }
 	}
 }

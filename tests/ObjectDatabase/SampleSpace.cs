@@ -33,6 +33,20 @@ namespace Tests.ObjectDatabase
 			return space;
 		}
 
+		// A new library file holding the samples, saved and closed.
+		internal static string NewLibrary(params Sample[] samples)
+		{
+			string file = NewFile();
+			ObjectSpace space = Open(file);
+			foreach(Sample sample in samples)
+			{
+				space.Add(sample);
+			}
+			space.Save();
+			space.Close();
+			return file;
+		}
+
 		// A new library file opened read-write.
 		internal static ObjectSpace OpenNew()
 		{
@@ -54,6 +68,7 @@ namespace Tests.ObjectDatabase
 			sample.Note = new Note { Text = "note" };
 			sample.Spot = new Spot { X = 5, Targets = new List<Note> { new Note { Text = "in spot" } } };
 			sample.Title = "title";
+			sample.Marks = new int[] { 4, 5 };
 			return sample;
 		}
 	}

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using FENLEVIA.Karvonite;
 using Xunit;
 
@@ -65,7 +67,56 @@ namespace Tests.ObjectDatabase
 			Assert.Equal(5, sample.Spot.X);
 			Assert.Equal("in spot", sample.Spot.Targets[0].Text);
 			Assert.Equal("title", sample.Title);
+			Assert.Equal(new[] { 4, 5 }, sample.Marks);
 			Assert.Throws<NotSupportedException>(() => space.Add(new Sample()));
+		}
+
+		// Draft is a class outside the model: a member holding one reads back null, and a dictionary
+		// entry holding one is left out while the other entries, a null value too, keep their pairs.
+		[Fact]
+		public void ObjectsOfAClassOutsideTheModelAreNotStored()
+		{
+			Sample added = SampleSpace.NewSample("one");
+			added.Note = new Draft { Text = "draft" };
+			added.Links = new Dictionary<string, Note> { { "draft", new Draft() }, { "note", new Note { Text = "note" } }, { "none", null } };
+			string file = SampleSpace.NewLibrary(added);
+
+			Sample sample = SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly).Cast<Sample>().Single();
+			Assert.Null(sample.Note);
+			Assert.Equal(new[] { "none", "note" }, sample.Links.Keys.OrderBy(k => k));
+			Assert.Equal("note", sample.Links["note"].Text);
+			Assert.Null(sample.Links["none"]);
+		}
+
+		// The objects that structure items and dictionary values refer to are stored with the graph.
+		[Fact]
+		public void ObjectsReferencedFromStructuresInAListOrADictionaryAreStored()
+		{
+			Sample added = SampleSpace.NewSample("one");
+			added.Spots = new List<Spot> { new Spot { X = 1, Targets = new List<Note> { new Note { Text = "listed" } } } };
+			added.Places = new Dictionary<string, Spot> { { "place", new Spot { X = 2, Targets = new List<Note> { new Note { Text = "placed" } } } } };
+			string file = SampleSpace.NewLibrary(added);
+
+			Sample sample = SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly).Cast<Sample>().Single();
+			Assert.Equal("listed", sample.Spots[0].Targets[0].Text);
+			Assert.Equal("placed", sample.Places["place"].Targets[0].Text);
+		}
+
+		// The file holds Spot under another persistent type id, as after the structure was replaced
+		// in the model: it is skipped, and the members stored after it are still read.
+		[Fact]
+		public void AStructureStoredAsAnotherTypeIsSkipped()
+		{
+			string file = SampleSpace.NewLibrary(SampleSpace.NewSample("one"));
+			Encoding latin1 = Encoding.GetEncoding("iso-8859-1");
+			string data = latin1.GetString(File.ReadAllBytes(file));
+			File.WriteAllBytes(file, latin1.GetBytes(data.Replace("<O Id=\"0\" P=\"5\">", "<O Id=\"0\" P=\"9\">")));
+
+			Sample sample = SampleSpace.Open(file, ObjectSpaceOpenMode.ReadOnly).Cast<Sample>().Single();
+			Assert.Equal(0, sample.Spot.X);
+			Assert.Null(sample.Spot.Targets);
+			Assert.Equal("title", sample.Title);
+			Assert.Equal(new[] { 4, 5 }, sample.Marks);
 		}
 
 		[Fact]

@@ -61,13 +61,12 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 		{
 			// Walk the inheritance chain to find out all declared fields
 			List<PersistentField> list = new List<PersistentField>();
-			// Each class's fields are inserted at the front, so base-class fields come first.
-			// Fields of a given class keep the order they were declared in only if that class has
-			// at most one field. With two fields, a then b, the list ends up as b, a.
+			// Each class's fields are inserted at the front, last field first, so base-class fields
+			// come first and each class's fields keep the order they were declared in.
 			for (PersistentClass currentClass = this; currentClass != null; currentClass = currentClass.baseClass)
 			{
 				int count = currentClass.DeclaredFields.Count;
-				for(int i = 0; i < count; i++)
+				for(int i = count - 1; i >= 0; i--)
 				{
 					list.Insert(0, currentClass.DeclaredFields[i]);
 				}
@@ -86,7 +85,7 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 			for (PersistentClass currentClass = this; currentClass != null; currentClass = currentClass.baseClass)
 			{
 				int count = currentClass.DeclaredProperties.Count;
-				for(int i = 0; i < count; i++)
+				for(int i = count - 1; i >= 0; i--)
 				{
 					list.Insert(0, currentClass.DeclaredProperties[i]);
 				}
@@ -129,11 +128,12 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 			foreach(PersistentDataMember member in this.allMembers.Values)
 			{
 				// This is true when any member holds a persistent class directly, as a collection
-				// item, as a dictionary key or value, or may hold one inside a structure. The loop
+				// item, as a dictionary key or value, or may hold one inside a structure, also one
+				// held as an item, key or value (the item kinds with a persistent type). The loop
 				// stops at the first such member.
 				this.hasPersistentClasses = member.TypeKind == CompliantTypeKind.Class || member.TypeKind == CompliantTypeKind.Structure ||
-					(member.TypeKind == CompliantTypeKind.Collection && member.CollectionItemInfo[0].TypeKind == CompliantTypeKind.Class) ||
-					(member.TypeKind == CompliantTypeKind.Dictionary && (member.CollectionItemInfo[0].TypeKind == CompliantTypeKind.Class || member.CollectionItemInfo[1].TypeKind == CompliantTypeKind.Class));
+					(member.TypeKind == CompliantTypeKind.Collection && member.CollectionItemInfo[0].PersistentType != null) ||
+					(member.TypeKind == CompliantTypeKind.Dictionary && (member.CollectionItemInfo[0].PersistentType != null || member.CollectionItemInfo[1].PersistentType != null));
 				if(this.hasPersistentClasses)
 				{
 					break;

@@ -140,10 +140,13 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 
 		internal static PredefinedType GetPredefinedType(Type type)
 		{
-			// The registry is filled lazily on first use. Nothing in this code locks it, so two
-			// callers arriving at the same moment could both start registering.
-			if (PredefinedTypes.predefinedTypes.Count == 0)
-				RegisterPredefinedTypes();
+			// The registry is filled lazily on first use, under a lock so that a second caller
+			// waits for it to be filled rather than registering again.
+			lock (PredefinedTypes.predefinedTypes)
+			{
+				if (PredefinedTypes.predefinedTypes.Count == 0)
+					RegisterPredefinedTypes();
+			}
 
 			// A type with open generic parameters can never be a built-in type, so null is
 			// returned before the lookup.
