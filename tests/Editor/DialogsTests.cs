@@ -175,7 +175,9 @@ namespace Tests.Editor
 				File.Copy(inside, sibling);
 				string Choose(string file)
 				{
-					// Mono's file dialog, once shown: the file name is typed and Open clicked.
+					// Mono's file dialog starts in the model folder, and once shown the file name is
+					// typed and Open clicked.
+					typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", formIDE.Model.Path });
 					EventHandler choose = null;
 					choose = delegate
 					{
