@@ -5,8 +5,8 @@
 # reads it). Without a display the editor runs under Xvfb.
 set -eu
 root="$(cd "$(dirname "$0")" && pwd)"
-exe="$root/005_PersistenceModelEditor/bin/Debug/PersistenceModelEditor.exe"
-[ -f "$exe" ] || dotnet build "$root/005_PersistenceModelEditor/PersistenceModelEditor.csproj" >&2
+exe="$root/PersistenceModelEditor/bin/Debug/PersistenceModelEditor.exe"
+[ -f "$exe" ] || dotnet build "$root/PersistenceModelEditor/PersistenceModelEditor.csproj" >&2
 export MONO_REGISTRY_PATH="${MONO_REGISTRY_PATH:-$HOME/.mono/registry}"
 key="$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/net framework setup/ndp/v3.5"
 mkdir -p "$key"
