@@ -50,8 +50,7 @@ namespace PersistenceModelEditor
             key.Close();
             if (value == null) return false;
 
-            var install = (int)value;
-            return install == 1;
+            return (int)value == 1;
         }
     }
 }

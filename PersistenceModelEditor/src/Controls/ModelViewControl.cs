@@ -875,8 +875,7 @@ namespace PersistenceModelEditor.Controls
                             // System.Configuration is left out of the references list.
                             if (ar.AssemblyName.Name != "System.Configuration")
                             {
-                                ImageIndex imageIndex = ImageIndex.ReferencedAssembly;
-                                TreeNode arNode = CreateNode(ar.AssemblyName.Name, (int)imageIndex, ar);
+                                TreeNode arNode = CreateNode(ar.AssemblyName.Name, (int)ImageIndex.ReferencedAssembly, ar);
                                 arNode.ToolTipText = ar.AssemblyName.ToString();
                                 if (!ar.Resolved)
                                 {
@@ -1406,7 +1405,6 @@ namespace PersistenceModelEditor.Controls
                 e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
                 color = tvModel.BackColor;
             }
-            Size textSize = TextRenderer.MeasureText(e.Node.Text, tvModel.Font);
             TextRenderer.DrawText(e.Graphics, e.Node.Text, tvModel.Font, e.Bounds.Location, color);
             if (element != null && element.Errors.Count > 0)
             {
