@@ -27,7 +27,7 @@ namespace PersistenceModelEditor
             if (items.Count == 0)
                 return;
 
-            list.Clear();
+            keptItems.Clear();
             ToolStripItem current = null;
             foreach (ToolStripItem item in items)
             {
@@ -37,28 +37,28 @@ namespace PersistenceModelEditor
                     // separators collapses to one.
                     if (current != null && !(current is ToolStripSeparator))
                     {
-                        list.Add(item);
+                        keptItems.Add(item);
                         current = item;
                     }
                 }
                 else if (item.Available)
                 {
-                    list.Add(item);
+                    keptItems.Add(item);
                     current = item;
                 }
             }
 
             // With no available non-separator, the visibility of every item is left unchanged.
-            if (list.Count == 0) return;
+            if (keptItems.Count == 0) return;
 
-            if (list[list.Count - 1] is ToolStripSeparator)
-                list.RemoveAt(list.Count - 1);
+            if (keptItems[keptItems.Count - 1] is ToolStripSeparator)
+                keptItems.RemoveAt(keptItems.Count - 1);
 
             // Everything is hidden first, then only the kept items are shown again.
             foreach (ToolStripItem item in items)
                 item.Available = false;
 
-            foreach (ToolStripItem item in list)
+            foreach (ToolStripItem item in keptItems)
                 item.Available = true;
         }
 
@@ -188,7 +188,7 @@ namespace PersistenceModelEditor
         /// Shared by every call to HideDummySeparators, which clears it first, so calls must not
         /// overlap.
         /// </summary>
-        private static readonly List<ToolStripItem> list = new List<ToolStripItem>();
+        private static readonly List<ToolStripItem> keptItems = new List<ToolStripItem>();
         #endregion
     }
 }

@@ -132,7 +132,7 @@ namespace PersistenceModelEditor.Controls
                 tvModel.ContextMenuStrip = value == null ? null : cmsModelView;
                 if (model != null)
                 {
-                    model.Changed += delegate(object a, EventArgs e)
+                    model.Changed += delegate(object sender, EventArgs e)
                     {
                         // Actions that change the model themselves set ignoreChangedHandler and
                         // refresh explicitly. This handler covers changes made anywhere else.
