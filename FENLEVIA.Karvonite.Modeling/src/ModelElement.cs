@@ -176,9 +176,9 @@ namespace FENLEVIA.Karvonite.Modeling {
                 ModelElement element = this.Parent.Elements.Find(name.Trim());
 
                 // Finding this very element under that name does not count as a clash, so keeping
-                // the current name does not fail. The cast forces a reference comparison instead
-                // of the overridden Equals.
-                if(element != null && (object)element != (object)this) {
+                // the current name does not fail. The comparison is by reference, not by the
+                // overridden Equals.
+                if(element != null && element != this) {
                     return true;
                 }
             }

@@ -234,8 +234,8 @@ namespace FENLEVIA.Karvonite.Modeling {
                 return;
             }
 
-            if(((IPersistenceRulesCompliance)this.reflectedType).CompliesPersistenceRules == false) {
-                string errorMessage = string.Format("The type '{0}' does not comply with the Karvonite persistence rules [{1}].", this.FullName, (this.reflectedType as IPersistenceRulesCompliance).RejectReason);
+            if(this.reflectedType.CompliesPersistenceRules == false) {
+                string errorMessage = string.Format("The type '{0}' does not comply with the Karvonite persistence rules [{1}].", this.FullName, this.reflectedType.RejectReason);
                 AddError(ModelElementError.TypeNotSupported, errorMessage);
                 return;
             }
