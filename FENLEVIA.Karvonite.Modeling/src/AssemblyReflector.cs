@@ -125,8 +125,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			}
 			foreach (AssemblyName assemblyName in assembly.GetReferencedAssemblies())
 			{
-				Assembly resolvedAssembly = null;
-				resolvedAssembly = this.ResolveAssemblyReference(assemblyName);
+				Assembly resolvedAssembly = this.ResolveAssemblyReference(assemblyName);
 
 				// ResolveAssemblyReference always adds the name first, so this branch is not
 				// reached for names that passed through it.
@@ -669,8 +668,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			var rejectReasonResult = PersistenceRuleHelper.CanBePersistentField(fieldInfo, out rejectType);
             if (rejectReasonResult != PersistentFieldRejectReason.None)
 			{
-				var reasonType = rejectReasonResult;
-				switch (reasonType)
+				switch (rejectReasonResult)
 				{
                     case PersistentFieldRejectReason.UnsupportedCollectionItemType:
 						// The message wraps the support result for the failing type, e.g.
@@ -1054,8 +1052,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			var rejectReasonResult = PersistenceRuleHelper.CanBePersistentProperty(propertyInfo, out rejectType);
 			if (rejectReasonResult != PersistentPropertyRejectReason.None)
 			{
-				var reasonType = rejectReasonResult;
-				switch (reasonType)
+				switch (rejectReasonResult)
 				{
                     case PersistentPropertyRejectReason.UnsupportedCollectionItemType:
 						this.rejectReason = string.Format("Collection Item Type ({0})", 

@@ -759,8 +759,7 @@ namespace FENLEVIA.Karvonite.Modeling
 			// the new element registers.
 			RemoveElement(property);
 
-			FieldElement field = new FieldElement(typeElement, id, fieldName);
-			return field;
+			return new FieldElement(typeElement, id, fieldName);
 		}
 
 		/// <summary>
@@ -776,8 +775,7 @@ namespace FENLEVIA.Karvonite.Modeling
 
 			RemoveElement(field);
 
-			PropertyElement property = new PropertyElement(typeElement, id, propertyName);
-			return property;
+			return new PropertyElement(typeElement, id, propertyName);
 		}
 
 		/// <summary>

@@ -120,8 +120,7 @@ namespace FENLEVIA.Karvonite.Modeling
         public override bool CanParent(Type type)
         {
             // Accepts classes and structures alike, since both derive from TypeElement.
-            bool can = typeof(TypeElement).IsAssignableFrom(type);
-            return can;
+            return typeof(TypeElement).IsAssignableFrom(type);
         }
 
         #endregion //Public members
