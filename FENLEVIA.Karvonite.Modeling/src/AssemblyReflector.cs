@@ -190,10 +190,10 @@ namespace FENLEVIA.Karvonite.Modeling
 			{
 				throw new ArgumentNullException("fullName");
 			}
-			IReflectedType rt;
+			IReflectedType reflectedType;
 
-			this.reflectedTypes.TryGetValue(fullName, out rt);
-			return rt;
+			this.reflectedTypes.TryGetValue(fullName, out reflectedType);
+			return reflectedType;
 		}
 
 		public bool HasUnresolvedReferences
@@ -1088,39 +1088,39 @@ namespace FENLEVIA.Karvonite.Modeling
             this.Populate(propertyInfo);
 		}
 
-        MemberAccessModifier GetAccessModifier(MethodInfo metd)
+        MemberAccessModifier GetAccessModifier(MethodInfo method)
         {
-            if(metd.IsFamily)
+            if(method.IsFamily)
             {
                 return MemberAccessModifier.Protected;
             }
-            if(metd.IsFamilyOrAssembly)
+            if(method.IsFamilyOrAssembly)
             {
                 return MemberAccessModifier.ProtectedInternal;
             }
-            if(metd.IsPrivate)
+            if(method.IsPrivate)
             {
                 return MemberAccessModifier.Private;
             }
-            if(metd.IsAssembly)
+            if(method.IsAssembly)
             {
                 return MemberAccessModifier.Internal;
             }
             return MemberAccessModifier.Public;
         }
 
-		InheritanceModifier GetInheritanceModifier(MethodInfo metd)
+		InheritanceModifier GetInheritanceModifier(MethodInfo method)
 		{
 			// A static accessor is reported as Static before the final and abstract checks.
-			if(metd.IsStatic)
+			if(method.IsStatic)
 			{
 				return InheritanceModifier.Static;
 			}
-			if(metd.IsFinal)
+			if(method.IsFinal)
 			{
 				return InheritanceModifier.Sealed;
 			}
-			if(metd.IsAbstract)
+			if(method.IsAbstract)
             {
                 return InheritanceModifier.Abstract;
             }

@@ -852,20 +852,20 @@ namespace FENLEVIA.Karvonite.Modeling
 		{
 			Validate();
 
-			bool warnings = true;
+			bool errorFree = true;
 			// Once one element has errors or fatal errors, the flag becomes false and stays false
 			// for the rest of the loop; the file records whether any element has errors.
 			foreach (ModelElement element in elements.Values)
 			{
-				if (warnings)
-					warnings = !element.Errors.HasErrors && !element.Errors.HasFatalErrors;
+				if (errorFree)
+					errorFree = !element.Errors.HasErrors && !element.Errors.HasFatalErrors;
 			}
 
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None))
 			{
 				using (XmlWriter writer = XmlWriter.Create(stream, xmlWriterSettings))
 				{
-					Write(writer, !warnings);
+					Write(writer, !errorFree);
 					writer.Flush();
 				}
 			}

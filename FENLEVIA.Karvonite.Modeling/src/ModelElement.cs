@@ -301,18 +301,18 @@ namespace FENLEVIA.Karvonite.Modeling {
         public void Validate() {
             errors.Clear();
 
-            // Despite its name, this flag is true when no ancestor has fatal errors, that is, when
-            // validation should go ahead.
-            bool hasErrors = true;
+            // This flag is true when no ancestor has fatal errors, that is, when validation should
+            // go ahead.
+            bool canValidate = true;
 
             for(ModelElement parent = this.Parent; parent != null; parent = parent.Parent) {
                 if(parent.errors.HasFatalErrors) {
-                    hasErrors = false;
+                    canValidate = false;
                     break;
                 }
             }
 
-            if(hasErrors) {
+            if(canValidate) {
                 // Reflection data is refreshed before ValidateCore so the checks run against the
                 // current assembly.
                 this.UpdateReflectionDataCore();
