@@ -29,9 +29,6 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries {
         /// </summary>
         private PersistentStructureCollection structures;
 
-        private EventHandler initializingDataMembers;
-        private EventHandler initializedPersistentTypes;
-        private EventHandler initializingPersistentTypes;
         #endregion
 
 
@@ -161,13 +158,13 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries {
             // Resolve the assemblies and cache which fields or properties are persistable.
             EventHandler handler;
 
-            handler = this.initializingPersistentTypes;
+            handler = this.InitializingPersistentTypes;
             if (handler != null) handler(this, EventArgs.Empty);
 
-            handler = this.initializingDataMembers;
+            handler = this.InitializingDataMembers;
             if (handler != null) handler(this, EventArgs.Empty);
 
-            handler = this.initializedPersistentTypes;
+            handler = this.InitializedPersistentTypes;
             if (handler != null) handler(this, EventArgs.Empty);
         }
 
@@ -225,78 +222,11 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries {
             get { return classes; }
         }
 
-        internal event EventHandler InitializingDataMembers {
+        internal event EventHandler InitializingDataMembers;
 
-            add {
+        internal event EventHandler InitializedPersistentTypes;
 
-                EventHandler obj = this.initializingDataMembers;
-                EventHandler comparand;
-                do {
-                    comparand = obj;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(comparand, value);
-                    obj = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.initializingDataMembers, value2, comparand);
-                }
-                while ((object)obj != (object)comparand);
-
-            }
-            remove {
-
-                EventHandler obj = this.initializingDataMembers;
-                EventHandler comparand;
-                do {
-                    comparand = obj;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(comparand, value);
-                    obj = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.initializingDataMembers, value2, comparand);
-                }
-                while ((object)obj != (object)comparand);
-            }
-        }
-
-        internal event EventHandler InitializedPersistentTypes {
-            add {
-                EventHandler obj = this.initializedPersistentTypes;
-                EventHandler comparand;
-                do {
-                    comparand = obj;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(comparand, value);
-                    obj = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.initializedPersistentTypes, value2, comparand);
-                }
-                while ((object)obj != (object)comparand);
-            }
-            remove {
-                EventHandler obj = this.initializedPersistentTypes;
-                EventHandler comparand;
-                do {
-                    comparand = obj;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(comparand, value);
-                    obj = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.initializedPersistentTypes, value2, comparand);
-                }
-                while ((object)obj != (object)comparand);
-            }
-        }
-
-        internal event EventHandler InitializingPersistentTypes {
-            add {
-                EventHandler obj = this.initializingPersistentTypes;
-                EventHandler comparand;
-                do {
-                    comparand = obj;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(comparand, value);
-                    obj = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.initializingPersistentTypes, value2, comparand);
-                }
-                while ((object)obj != (object)comparand);
-            }
-            remove {
-                EventHandler obj = this.initializingPersistentTypes;
-                EventHandler comparand;
-                do {
-                    comparand = obj;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(comparand, value);
-                    obj = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.initializingPersistentTypes, value2, comparand);
-                }
-                while ((object)obj != (object)comparand);
-            }
-        }
+        internal event EventHandler InitializingPersistentTypes;
 
         internal static int PlatformId {
             get { return TargetPlatform.NETFramework35Id; }
