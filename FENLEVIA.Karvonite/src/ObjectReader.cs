@@ -17,7 +17,6 @@ namespace FENLEVIA.Karvonite {
         #region Variables
 
         private readonly ObjectSlotProcessor processor;
-        private EventHandler deserialized;
         #endregion
 
 
@@ -666,34 +665,7 @@ namespace FENLEVIA.Karvonite {
         /// <summary>
         /// Event that is raised after the object has been deserialized.
         /// </summary>
-        internal event EventHandler Deserialized {
-        
-            // Lock-free subscription: retries the compare-exchange until no other thread changed
-            // the delegate in between.
-            add {
-                
-                EventHandler deserialized = this.deserialized;
-                EventHandler comparand;
-            
-                do {
-                    comparand = deserialized;
-                    EventHandler value2 = (EventHandler) Delegate.Combine(comparand, value);
-                    deserialized = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.deserialized, value2, comparand);
-                } while ((object) deserialized != (object) comparand); 
-            }
-            
-            remove {
-            
-                EventHandler deserialized = this.deserialized;
-                EventHandler comparand;
-                
-                do {
-                    comparand = deserialized;
-                    EventHandler value2 = (EventHandler) Delegate.Remove(comparand, value);
-                    deserialized = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.deserialized, value2, comparand);
-                } while ((object) deserialized != (object) comparand);
-            }
-        }
+        internal event EventHandler Deserialized;
 
         /// <summary>
         /// Accessing slot.Instance may itself trigger lazy creation through EnsureInstance.
@@ -709,7 +681,7 @@ namespace FENLEVIA.Karvonite {
             }
 
             // Notify that the object was completely deserialized.
-            EventHandler deserialized = this.deserialized;
+            EventHandler deserialized = this.Deserialized;
             // Raised once per Read with a null sender, after the whole object graph from this
             // stream is processed.
             if (deserialized != null)
