@@ -148,7 +148,7 @@ namespace FENLEVIA.Karvonite
         internal static IndexEntry Parse(string value)
         {
             // Split segments.
-            string[] segments = value.Split('|');
+            string[] segments = value.Split(HeaderSeparator);
             // The number is the one ToString writes: (int)Visibility.
             var visibility = (ObjectSlotVisibility)int.Parse(segments[IndexForVisibility], CultureInfo.InvariantCulture);
 

@@ -387,8 +387,7 @@ namespace FENLEVIA.Karvonite {
 
                 string value = r.GetAttribute("V");
 
-                // -12 is the id of the string predefined type.
-                if (itemInfo.TypeKind == CompliantTypeKind.PredefinedType && itemInfo.PredefinedType.Id == -12) {
+                if (itemInfo.TypeKind == CompliantTypeKind.PredefinedType && itemInfo.PredefinedType.Id == PredefinedTypes.StringId) {
 
                     if (XmlConvert.ToBoolean(r.GetAttribute("N")))
                         value = null;
@@ -492,8 +491,7 @@ namespace FENLEVIA.Karvonite {
             PersistentDataMember dataMember, CompliantTypeKind persistableTypeKind, int persistableTypeId) {
 
             string value = r.GetAttribute("V");
-            // -12 is the id of the string predefined type.
-            bool isNull = persistableTypeId == -12 && persistableTypeId == dataMember.MemberPersistableTypeId ?
+            bool isNull = persistableTypeId == PredefinedTypes.StringId && persistableTypeId == dataMember.MemberPersistableTypeId ?
                 XmlConvert.ToBoolean(r.GetAttribute("N")) : false;
 
             
