@@ -282,7 +282,7 @@ namespace FENLEVIA.Karvonite {
         /// </summary>
         private void ReadCollection(XmlReader r, ref SerializationContext context, PersistentDataMember dataMember) {
 
-            bool isNull = XmlConvert.ToBoolean(r.GetAttribute("CN"));
+            bool isNull = XmlConvert.ToBoolean(r.GetAttribute(AttributeNames.CollectionIsNull));
             if (isNull) {
                 dataMember.SetValue(context.Instance, null);
                 r.Read(); // C => F
@@ -321,7 +321,7 @@ namespace FENLEVIA.Karvonite {
 
             // Read the collection items only if the collection type code is the same.
             // If they are different, maybe the type was changed, or the versions of the class they were serialized in are different.
-            int typeCode = XmlConvert.ToInt32(r.GetAttribute("T"));
+            int typeCode = XmlConvert.ToInt32(r.GetAttribute(AttributeNames.PersistableTypeId));
 
             bool populate = CanPopulateCollection(typeCode, dataMember.CollectionItemInfo[0].PersistableTypeId);
 
@@ -385,11 +385,11 @@ namespace FENLEVIA.Karvonite {
             while (r.NodeType != XmlNodeType.EndElement) {
 
 
-                string value = r.GetAttribute("V");
+                string value = r.GetAttribute(AttributeNames.CollectionItemValue);
 
                 if (itemInfo.TypeKind == CompliantTypeKind.PredefinedType && itemInfo.PredefinedType.Id == PredefinedTypes.StringId) {
 
-                    if (XmlConvert.ToBoolean(r.GetAttribute("N")))
+                    if (XmlConvert.ToBoolean(r.GetAttribute(AttributeNames.CollectionItemIsNull)))
                         value = null;
                 }
 
@@ -426,8 +426,8 @@ namespace FENLEVIA.Karvonite {
         /// </summary>
         private void ReadDataMember(XmlReader r, ref SerializationContext context, RefreshMode refreshMode) {
 
-            int id = XmlConvert.ToInt32(r.GetAttribute("Id"));
-            var typeKind = (CompliantTypeKind)Enum.Parse(typeof(CompliantTypeKind), r.GetAttribute("P"), true);
+            int id = XmlConvert.ToInt32(r.GetAttribute(AttributeNames.Id));
+            var typeKind = (CompliantTypeKind)Enum.Parse(typeof(CompliantTypeKind), r.GetAttribute(AttributeNames.PersistableTypeKind), true);
 
 
             // Determine if the data member exists in the persisted DataMember model.
@@ -439,7 +439,7 @@ namespace FENLEVIA.Karvonite {
 
                 // Read to the next data member element.
                 // Data member => End data member.
-                r.ReadToNextSibling("D");
+                r.ReadToNextSibling(AttributeNames.DataMemberNode);
                 return;
             }
 
@@ -451,7 +451,7 @@ namespace FENLEVIA.Karvonite {
 
                     // Compatible. Note that the typeId or data member identity could change.
                     if (dataMember.TypeKind != CompliantTypeKind.Collection) {
-                        r.ReadToNextSibling("D");
+                        r.ReadToNextSibling(AttributeNames.DataMemberNode);
                         return;
                     }
 
@@ -465,7 +465,7 @@ namespace FENLEVIA.Karvonite {
 
                     // Compatible. Note that the typeId or data member identity could change.
                     if (dataMember.TypeKind != CompliantTypeKind.Dictionary) {
-                        r.ReadToNextSibling("D");
+                        r.ReadToNextSibling(AttributeNames.DataMemberNode);
                         return;
                     }
 
@@ -476,7 +476,7 @@ namespace FENLEVIA.Karvonite {
 
                 default:
 
-                    int typeId = XmlConvert.ToInt32(r.GetAttribute("T"));
+                    int typeId = XmlConvert.ToInt32(r.GetAttribute(AttributeNames.PersistableTypeId));
                     ReadDataMemberValue(r, ref context, dataMember, typeKind, typeId);
 
                     r.Read();
@@ -490,9 +490,9 @@ namespace FENLEVIA.Karvonite {
         private void ReadDataMemberValue(XmlReader r, ref SerializationContext context,
             PersistentDataMember dataMember, CompliantTypeKind persistableTypeKind, int persistableTypeId) {
 
-            string value = r.GetAttribute("V");
+            string value = r.GetAttribute(AttributeNames.DataMemberValue);
             bool isNull = persistableTypeId == PredefinedTypes.StringId && persistableTypeId == dataMember.MemberPersistableTypeId ?
-                XmlConvert.ToBoolean(r.GetAttribute("N")) : false;
+                XmlConvert.ToBoolean(r.GetAttribute(AttributeNames.DataMemberIsNull)) : false;
 
             
             switch (dataMember.TypeKind) {
@@ -551,15 +551,15 @@ namespace FENLEVIA.Karvonite {
         /// </summary>
         private void ReadDictionary(XmlReader r, ref SerializationContext context, PersistentDataMember dataMember) {
 
-            bool isDictionaryNull = XmlConvert.ToBoolean(r.GetAttribute("DN"));
+            bool isDictionaryNull = XmlConvert.ToBoolean(r.GetAttribute(AttributeNames.DictionaryIsNull));
             if (isDictionaryNull) {
                 dataMember.SetValue(context.Instance, null);
                 r.Read();
                 return;
             }
 
-            int keyTypeCode = XmlConvert.ToInt32(r.GetAttribute("T1"));
-            int valueTypeCode = XmlConvert.ToInt32(r.GetAttribute("T2"));
+            int keyTypeCode = XmlConvert.ToInt32(r.GetAttribute(AttributeNames.DictionaryKeyPersistableTypeId));
+            int valueTypeCode = XmlConvert.ToInt32(r.GetAttribute(AttributeNames.DictionaryValuePersistableTypeId));
 
             bool populate = CanPopulateCollection(keyTypeCode, dataMember.CollectionItemInfo[0].PersistableTypeId) &&
                 CanPopulateCollection(valueTypeCode, dataMember.CollectionItemInfo[1].PersistableTypeId);
@@ -633,13 +633,13 @@ namespace FENLEVIA.Karvonite {
         /// </summary>
         private void ReadObject(XmlReader r, ref SerializationContext context, RefreshMode refreshMode) {
 
-            int persistentTypeId = XmlConvert.ToInt32(r.GetAttribute("P"));
+            int persistentTypeId = XmlConvert.ToInt32(r.GetAttribute(AttributeNames.PersistentTypeId));
 
             if (persistentTypeId == context.PersistentType.Id) {
 
                 r.Read();
 
-                while (r.Name == "D") {
+                while (r.Name == AttributeNames.DataMemberNode) {
                     ReadDataMember(r, ref context, refreshMode);
                 }
 

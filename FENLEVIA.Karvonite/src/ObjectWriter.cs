@@ -82,10 +82,10 @@ namespace FENLEVIA.Karvonite
 
                 // Only this process's changed members are kept from the fresh serialization;
                 // everything else is taken from the stored copy.
-                foreach (var dataMemberElement in docActualData.Root.Elements("D"))
+                foreach (var dataMemberElement in docActualData.Root.Elements(AttributeNames.DataMemberNode))
                 {
                     // Get identity of target data member.
-                    identity = XmlConvert.ToInt32(dataMemberElement.Attribute("Id").Value);
+                    identity = XmlConvert.ToInt32(dataMemberElement.Attribute(AttributeNames.Id).Value);
 
                     // Check whether the data member has been updated.
                     if (!this.processor.IsDataMemberChanged(objectIdentity, identity))
@@ -104,9 +104,9 @@ namespace FENLEVIA.Karvonite
                 int dataMemberIdentity;
                 // The stored copy may hold another process's edits to members this process did not
                 // touch.
-                foreach (var savedDataMemberElement in docSavedData.Root.Elements("D"))
+                foreach (var savedDataMemberElement in docSavedData.Root.Elements(AttributeNames.DataMemberNode))
                 {
-                    dataMemberIdentity = XmlConvert.ToInt32(savedDataMemberElement.Attribute("Id").Value);
+                    dataMemberIdentity = XmlConvert.ToInt32(savedDataMemberElement.Attribute(AttributeNames.Id).Value);
                     if (!this.processor.IsDataMemberChanged(objectIdentity, dataMemberIdentity))
                     {
                         // Adding an element that already has a parent makes a copy, so
@@ -236,12 +236,12 @@ namespace FENLEVIA.Karvonite
         private void WriteCollection(XmlWriter w, IEnumerable collection, CollectionItemInfo itemInfo)
         {
             // Write start element tag.
-            w.WriteStartElement("CL");
+            w.WriteStartElement(AttributeNames.Collection);
 
             // Write metadata.
-            w.WriteAttributeString("CN", collection == null ? XmlConvert.ToString(true) : XmlConvert.ToString(false));
+            w.WriteAttributeString(AttributeNames.CollectionIsNull, collection == null ? XmlConvert.ToString(true) : XmlConvert.ToString(false));
             // The item type is written even for a null collection, so it can be read back.
-            w.WriteAttributeString("T", itemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
+            w.WriteAttributeString(AttributeNames.PersistableTypeId, itemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
 
             if (collection != null)
             {
@@ -260,12 +260,12 @@ namespace FENLEVIA.Karvonite
         private static void WriteCollectionItem(XmlWriter w, string value)
         {
             // Write start element tag.
-            w.WriteStartElement("I");
+            w.WriteStartElement(AttributeNames.CollectionItem);
 
             // Set values.
-            w.WriteAttributeString("V", value);
+            w.WriteAttributeString(AttributeNames.CollectionItemValue, value);
             // With a null value the V attribute is left out, and N carries the null flag.
-            w.WriteAttributeString("N", XmlConvert.ToString(value == null));
+            w.WriteAttributeString(AttributeNames.CollectionItemIsNull, XmlConvert.ToString(value == null));
 
             // Write end element tag.
             w.WriteEndElement();
@@ -280,18 +280,18 @@ namespace FENLEVIA.Karvonite
         private void WriteDataMember(XmlWriter w, ref SerializationContext context, PersistentDataMember dataMember)
         {
             // Start data member element tag.
-            w.WriteStartElement("D");
+            w.WriteStartElement(AttributeNames.DataMemberNode);
 
             // Metadata.
-            w.WriteAttributeString("Id", dataMember.Id.ToString(CultureInfo.InvariantCulture));
+            w.WriteAttributeString(AttributeNames.Id, dataMember.Id.ToString(CultureInfo.InvariantCulture));
             // P records the type kind, so a reader knows which child layout follows.
-            w.WriteAttributeString("P", ((int)dataMember.TypeKind).ToString(CultureInfo.InvariantCulture));
+            w.WriteAttributeString(AttributeNames.PersistableTypeKind, ((int)dataMember.TypeKind).ToString(CultureInfo.InvariantCulture));
 
             // Persistable type identifier is not required with collections since they will keep
             // such information within the items type identifier.
             if (dataMember.TypeKind != CompliantTypeKind.Collection && dataMember.TypeKind != CompliantTypeKind.Dictionary)
             {
-                w.WriteAttributeString("T", dataMember.MemberPersistableTypeId.ToString(CultureInfo.InvariantCulture));
+                w.WriteAttributeString(AttributeNames.PersistableTypeId, dataMember.MemberPersistableTypeId.ToString(CultureInfo.InvariantCulture));
             }
 
             // Get data member value.
@@ -352,10 +352,10 @@ namespace FENLEVIA.Karvonite
         /// <param name="value">The value in string representation to write.</param>
         private static void WriteDataMemberValue(XmlWriter w, string value)
         {
-            w.WriteAttributeString("V", value);
+            w.WriteAttributeString(AttributeNames.DataMemberValue, value);
             // N is always written, because a missing V alone cannot tell null apart from an
             // omitted value.
-            w.WriteAttributeString("N", XmlConvert.ToString(value == null));
+            w.WriteAttributeString(AttributeNames.DataMemberIsNull, XmlConvert.ToString(value == null));
         }
 
         /// <summary>
@@ -368,16 +368,16 @@ namespace FENLEVIA.Karvonite
         private void WriteDictionary(XmlWriter w, IDictionary dictionary, CollectionItemInfo keyItemInfo, CollectionItemInfo valueItemInfo)
         {
             // Start dictionary element tag.
-            w.WriteStartElement("DY");
+            w.WriteStartElement(AttributeNames.Dictionary);
 
             // Metadata.
-            w.WriteAttributeString("DN", XmlConvert.ToString(dictionary == null));
+            w.WriteAttributeString(AttributeNames.DictionaryIsNull, XmlConvert.ToString(dictionary == null));
 
             // The type ids are written only for a non-null dictionary, unlike WriteCollection.
             if (dictionary != null)
             {
-                w.WriteAttributeString("T1", keyItemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
-                w.WriteAttributeString("T2", valueItemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
+                w.WriteAttributeString(AttributeNames.DictionaryKeyPersistableTypeId, keyItemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
+                w.WriteAttributeString(AttributeNames.DictionaryValuePersistableTypeId, valueItemInfo.PersistableTypeId.ToString(CultureInfo.InvariantCulture));
 
                 // An entry whose key or value is an object outside the model is left out of both
                 // lists, as WriteCollectionItems would skip that item in one list only.
@@ -394,14 +394,14 @@ namespace FENLEVIA.Karvonite
                 }
 
                 // Save dictionary keys.
-                w.WriteStartElement("CL");
+                w.WriteStartElement(AttributeNames.Collection);
                 // Keys and values are written as two parallel lists; the reader pairs them by
                 // position.
                 WriteCollectionItems(w, keys, keyItemInfo);
                 w.WriteEndElement();
 
                 // Save dictionary values.
-                w.WriteStartElement("CL");
+                w.WriteStartElement(AttributeNames.Collection);
                 WriteCollectionItems(w, values, valueItemInfo);
                 w.WriteEndElement();
             }
@@ -418,12 +418,12 @@ namespace FENLEVIA.Karvonite
         private void WriteObject(XmlWriter w, ref SerializationContext context)
         {
             // Start object element tag.
-            w.WriteStartElement("O");
+            w.WriteStartElement(AttributeNames.ObjectNode);
 
             // Set identity and class identity attributes.
-            w.WriteAttributeString("Id", XmlConvert.ToString(context.ObjectIdentity));
+            w.WriteAttributeString(AttributeNames.Id, XmlConvert.ToString(context.ObjectIdentity));
             // AllMembers order sets the element order, while the merge matches members by Id.
-            w.WriteAttributeString("P", XmlConvert.ToString(context.PersistentType.Id));
+            w.WriteAttributeString(AttributeNames.PersistentTypeId, XmlConvert.ToString(context.PersistentType.Id));
 
             // Write data members associated with the instance's persistent class.
             for (int i = 0; i < context.PersistentType.AllMembers.Count; i++)
