@@ -186,7 +186,7 @@ namespace FENLEVIA.Karvonite {
         /// bytes are passed along only when the slot reports changed data members.
         /// </summary>
         private void WriteChanges(IList<TrackedObjectSlot> changes, WriteObjectChunkAction onWriteObjectChunk, Action<int> onProgress) {
-            MemoryStream originalObjectStream = new MemoryStream();
+            MemoryStream objectChunk = new MemoryStream();
             for (int i = 0; i < changes.Count; i++) {
                 // This event occurs every 5 percent.
                 if (onProgress != null) {
@@ -200,16 +200,16 @@ namespace FENLEVIA.Karvonite {
                 }
 
                 if (changes[i].State != ObjectState.Deleted) {
-                    MemoryStream originalIndexStream = null;
+                    MemoryStream storedObjectData = null;
                     if (changes[i].ChangedDataMembers != null && changes[i].ChangedDataMembers.Count > 0) {
-                        originalIndexStream = GetObjectStream(changes[i].Identity);
+                        storedObjectData = GetObjectStream(changes[i].Identity);
                     }
 
-                    originalObjectStream.SetLength(0);
-                    onWriteObjectChunk(changes[i].Slot, originalObjectStream, originalIndexStream);
-                    originalObjectStream.Position = 0;
+                    objectChunk.SetLength(0);
+                    onWriteObjectChunk(changes[i].Slot, objectChunk, storedObjectData);
+                    objectChunk.Position = 0;
 
-                    WriteObjectChunk(changes[i], originalObjectStream);
+                    WriteObjectChunk(changes[i], objectChunk);
                 }
             }
             if (onProgress != null) {

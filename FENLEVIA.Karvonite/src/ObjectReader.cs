@@ -358,9 +358,9 @@ namespace FENLEVIA.Karvonite {
                 while (r.NodeType != XmlNodeType.EndElement) {
 
                     object instance = itemInfo.PersistentType.CreateInstance();
-                    var context2 = new SerializationContext(0, instance, itemInfo.PersistentType);
+                    var structureContext = new SerializationContext(0, instance, itemInfo.PersistentType);
 
-                    ReadObject(r, ref context2, RefreshMode.Overwrite);
+                    ReadObject(r, ref structureContext, RefreshMode.Overwrite);
                     instances.Add(instance);
                 }
 
@@ -536,9 +536,9 @@ namespace FENLEVIA.Karvonite {
 
                         // This should return the same instance, if existed.
                         object instance = dataMember.GetValue(context.Instance);
-                        var context2 = new SerializationContext(0, instance, dataMember.MemberPersistentType);
+                        var structureContext = new SerializationContext(0, instance, dataMember.MemberPersistentType);
 
-                        ReadObject(r, ref context2, RefreshMode.Overwrite);
+                        ReadObject(r, ref structureContext, RefreshMode.Overwrite);
                         dataMember.SetValue(context.Instance, instance);
                     }
 

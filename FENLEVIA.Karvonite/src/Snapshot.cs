@@ -119,19 +119,19 @@ namespace FENLEVIA.Karvonite
     /// </summary>
     static SnapshotState GetValueState(ObjectSlotProcessor processor, object persistentObject, PersistentDataMember dataMember, DataMemberValue dataMemberValue)
     {
-      object dataMemberKey = dataMember.GetValue(persistentObject);
+      object memberValue = dataMember.GetValue(persistentObject);
 
-      if (dataMemberKey == null && dataMemberValue.Value == null)
+      if (memberValue == null && dataMemberValue.Value == null)
         return SnapshotState.MatchSource;
 
       // Reference in this persistent object (or structure) data member to an object that is not persistent.
-      if (processor != null && dataMember.TypeKind == CompliantTypeKind.Class && dataMemberKey != null && processor.GetSlot(dataMemberKey) == null)
+      if (processor != null && dataMember.TypeKind == CompliantTypeKind.Class && memberValue != null && processor.GetSlot(memberValue) == null)
         return SnapshotState.DoesNotMatchSource;
 
-      if (OnlyOneOfBothIsNull(dataMemberKey, dataMemberValue.Value))
+      if (OnlyOneOfBothIsNull(memberValue, dataMemberValue.Value))
         return SnapshotState.DoesNotMatchSource;
 
-      if (dataMemberKey != null && dataMemberValue.Value != null && !dataMemberKey.Equals(dataMemberValue.Value))
+      if (memberValue != null && dataMemberValue.Value != null && !memberValue.Equals(dataMemberValue.Value))
         return SnapshotState.DoesNotMatchSource;
 
       return SnapshotState.MatchSource;

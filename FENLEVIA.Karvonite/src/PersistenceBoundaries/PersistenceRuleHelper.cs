@@ -110,11 +110,11 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries {
                     return PersistentFieldRejectReason.None;
                 }
 
-                Type itemType1;
-                if (IsCollection(fieldInfo.FieldType, out itemType1)) {
-                    PersistentTypeRejectReason rejectCollectionItemReason = IsTypeSupported(itemType1, PersistenceRuleContext.DataMember);
+                Type collectionItemType;
+                if (IsCollection(fieldInfo.FieldType, out collectionItemType)) {
+                    PersistentTypeRejectReason rejectCollectionItemReason = IsTypeSupported(collectionItemType, PersistenceRuleContext.DataMember);
                     if (rejectCollectionItemReason != PersistentTypeRejectReason.None) {
-                        itemType = itemType1;
+                        itemType = collectionItemType;
                         return PersistentFieldRejectReason.UnsupportedCollectionItemType;
                     }
                     return PersistentFieldRejectReason.None;
@@ -175,11 +175,11 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries {
                     return PersistentPropertyRejectReason.None;
                 }
 
-                Type itemType1;
-                if (IsCollection(propertyInfo.PropertyType, out itemType1)) {
-                    PersistentTypeRejectReason rejectCollectionItemReason = IsTypeSupported(itemType1, PersistenceRuleContext.DataMember);
+                Type collectionItemType;
+                if (IsCollection(propertyInfo.PropertyType, out collectionItemType)) {
+                    PersistentTypeRejectReason rejectCollectionItemReason = IsTypeSupported(collectionItemType, PersistenceRuleContext.DataMember);
                     if (rejectCollectionItemReason != PersistentTypeRejectReason.None) {
-                        itemType = itemType1;
+                        itemType = collectionItemType;
                         return PersistentPropertyRejectReason.UnsupportedCollectionItemType;
                     }
                     return PersistentPropertyRejectReason.None;
