@@ -93,8 +93,7 @@ namespace FENLEVIA.Karvonite
 				return emptyList;
 			}
 
-			List<object> list = new List<object>(this.processor.EnumerateObjects(ObjectSlotFilter.PublicOnly));
-			return list;
+			return new List<object>(this.processor.EnumerateObjects(ObjectSlotFilter.PublicOnly));
 		}
 
 		/// <summary>

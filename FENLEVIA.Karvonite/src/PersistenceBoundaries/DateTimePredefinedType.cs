@@ -23,8 +23,7 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 
 		internal override object Parse(string value)
 		{
-			Int64 result = Int64.Parse(value, NumberStyles.Integer, NumberFormatInfo.InvariantInfo);
-			return new DateTime(result);
+			return new DateTime(Int64.Parse(value, NumberStyles.Integer, NumberFormatInfo.InvariantInfo));
 		}
 
 		internal override string Serialize(object instance)
