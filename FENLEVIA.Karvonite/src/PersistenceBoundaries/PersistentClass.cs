@@ -42,14 +42,14 @@ namespace FENLEVIA.Karvonite.PersistenceBoundaries
 			}
 
 			// Get notified when the owning persistence model is about to finish its initialization process
-			persistenceModel.InitializingPersistentTypes += ((object e, EventArgs r) =>
+			persistenceModel.InitializingPersistentTypes += ((object sender, EventArgs args) =>
 			{
 				// The base class is looked up only once all persistent types exist, so the lookup
 				// can find a base declared after this class. It stays null when the base type is
 				// not persistent, which ends the inheritance walks.
 				this.baseClass = this.PersistenceModel.Classes.Find(this.SystemType.BaseType);
 			});
-			persistenceModel.InitializedPersistentTypes += ((object e, EventArgs r) =>
+			persistenceModel.InitializedPersistentTypes += ((object sender, EventArgs args) =>
 			{
 				// The member collections depend on baseClass, so they are built in the later
 				// event, after every class has resolved its base.
