@@ -35,7 +35,7 @@ namespace FENLEVIA.Karvonite
 			long totalCount = 0;
 			// For example, 70000 bytes gives 2 full batches of 32768, and the final read covers
 			// the remaining 4464.
-			int fullBatches = Convert.ToInt32(Decimal.Truncate((decimal)(bytes / bufferSize)));
+			int fullBatches = Convert.ToInt32(bytes / bufferSize);
 			for(int i = 0; i < fullBatches; i++)
 			{
 				int count = ReadBatch(input, buffer, bufferSize);
