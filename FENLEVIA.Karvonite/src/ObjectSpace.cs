@@ -9,7 +9,7 @@ namespace FENLEVIA.Karvonite
 	// Public interface of the Karvonite an object database framework. It provides methods for manipulating persistent objects.
 	public sealed class ObjectSpace : ICollection, ICollection<object>
 	{
-		// Holds the EnableConcurrency value to be passed to ShareableZone
+		// Holds the EnableConcurrency value to be passed to the ObjectSlotProcessor
 		private bool enableConcurrency;
 
 		// Empty list is returned when the ObjectSpace is closed
